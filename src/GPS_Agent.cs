@@ -1,0 +1,21 @@
+using UnityEngine;
+using SWS;
+
+/// <summary>
+/// Has no behaviour of its own; Start and Update are empty.
+/// </summary>
+public class GPS_Agent : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}

@@ -10,7 +10,8 @@ public class City2017SelfAds : MonoBehaviour
 {
 	[SerializeField]
 	private string gameURL = string.Empty;
-	protected static string settingsUrl = "http://selfads-host.example/selfad/AdSettings.php";
+	// The CITY2017_SELFADS_URL setting points the settings download at another server.
+	protected static string settingsUrl => System.Environment.GetEnvironmentVariable("CITY2017_SELFADS_URL") ?? "http://selfads-host.example/selfad/AdSettings.php";
 	protected static Texture bannerTexture;
 	private static string bottomBannerGameName;
 	private static string cornerBannerGameName;

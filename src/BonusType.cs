@@ -1,0 +1,9 @@
+/// <summary>
+/// What the corner bonus offers.
+/// </summary>
+public enum BonusType
+{
+	Health,
+	Fuel,
+	Cash
+}

@@ -1,0 +1,15 @@
+// Stand-in for CN Controls (CnControls): an on-screen button.
+using UnityEngine;
+
+namespace CnControls
+{
+    public class SimpleButton : MonoBehaviour
+    {
+        public bool IsPressed;
+
+        public void Release()
+        {
+            IsPressed = false;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in for the Heyzap ads SDK (Heyzap): rewarded ads; none is ever available here.
+using UnityEngine;
+
+namespace Heyzap
+{
+    public class HZIncentivizedAd
+    {
+        public delegate void AdDisplayListener(string adState, string adTag);
+
+        internal static AdDisplayListener Listener { get; private set; }
+
+        public static void SetDisplayListener(AdDisplayListener listener)
+        {
+            Listener = listener;
+        }
+
+        // No ad network can be reached, so no ad is ever loaded.
+        public static bool IsAvailable()
+        {
+            return false;
+        }
+
+        public static void Show()
+        {
+            Debug.Log("HZIncentivizedAd.Show: no ad available");
+        }
+    }
+}

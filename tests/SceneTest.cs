@@ -13,11 +13,13 @@ using UnityEngine.UI;
 public abstract class SceneTest : IDisposable
 {
     private static readonly List<KeyValuePair<FieldInfo, object>> statics = Snapshot();
+    private const string NothingListens = "http://127.0.0.1:9/selfad/AdSettings.php";
     protected readonly List<string> log = new List<string>();
 
     protected SceneTest()
     {
         Player.Reset();
+        Environment.SetEnvironmentVariable("CITY2017_SELFADS_URL", NothingListens);
         foreach (var pair in statics)
             pair.Key.SetValue(null, pair.Value);
         Application.logMessageReceived += OnLog;
@@ -36,8 +38,6 @@ public abstract class SceneTest : IDisposable
 
     private static List<KeyValuePair<FieldInfo, object>> Snapshot()
     {
-        // The self-promo settings go to a port where nothing listens unless a test says otherwise.
-        Environment.SetEnvironmentVariable("CITY2017_SELFADS_URL", "http://127.0.0.1:9/selfad/AdSettings.php");
         var list = new List<KeyValuePair<FieldInfo, object>>();
         foreach (Type t in typeof(City2017GUIDailyBonus).Assembly.GetTypes())
         {

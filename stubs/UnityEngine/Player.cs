@@ -101,6 +101,7 @@ namespace UnityEngine
             Resources.Clear();
             Application.isEditor = false;
             Application.platform = RuntimePlatform.LinuxPlayer;
+            Application.productName = "City2017";
             Screen.width = 1920;
             Screen.height = 1080;
         }

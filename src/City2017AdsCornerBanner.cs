@@ -64,14 +64,14 @@ public class City2017AdsCornerBanner : MonoBehaviour
     }
 
     /// <summary>
-    /// HideComplete is invoked without a null check, so it needs a subscriber.
+    /// HideComplete is raised only when someone listens.
     /// </summary>
     public void HideCompleteEvent()
     {
         clickEnable = false;
         if (tw != null)
             tw.Kill(false);
-        HideComplete();    
+        HideComplete?.Invoke();    
     }
 
     public void GoToGooglePlay()
@@ -83,7 +83,7 @@ public class City2017AdsCornerBanner : MonoBehaviour
                 tw.Kill(false);
             // Duration 0 empties the banner at once after the running tween is killed.
             bannerButtonImage.DOFillAmount(0, 0);
-            HideComplete();
+            HideComplete?.Invoke();
             Debug.Log("GoToGooglePlay " + City2017SelfAds.GetCornerBannerGameURL());
 			City2017Stats.SendNewEvent ("CornerBanner - Press: " + City2017SelfAds.GetCornerBannerCodeName());
             Application.OpenURL(City2017SelfAds.GetCornerBannerGameURL());

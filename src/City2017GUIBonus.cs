@@ -75,7 +75,7 @@ public class City2017GUIBonus : MonoBehaviour
         // seconds, so HideComplete listeners are always notified.
         if (City2017ADS.AdsRewardedIsAvailable() || City2017ADS.AdsIsAvailable())
         {
-            City2017Stats.SendNewEvent("CornerBonus - Ad - NotAvailable");
+            City2017Stats.SendNewEvent("CornerBonus - Ad - Available");
             bonusIsAvaliable = true;
         }
         else
@@ -189,7 +189,7 @@ public class City2017GUIBonus : MonoBehaviour
             tw.Kill();
         }
 
-        HideComplete();
+        HideComplete?.Invoke();
     }
 
     public BonusType GetBonusType()

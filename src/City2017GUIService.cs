@@ -295,7 +295,7 @@ public class City2017GUIService : MonoBehaviour
 
         City2017Stats.SendNewEvent("Screen - Service - ExtraClick");
         City2017Stats.SendNewCustomEvent("Screen - Service - ExtraClick", "Bill", price);
-        City2017Stats.SendNewCustomEvent("Screen - Service - ClickPay - Wallet", "Wallet", City2017DataStore.GetWallet());
+        City2017Stats.SendNewCustomEvent("Screen - Service - ExtraClick - Wallet", "Wallet", City2017DataStore.GetWallet());
     }
 
     public void ShowBonusAds()

@@ -208,7 +208,7 @@ public class City2017GUISummary : MonoBehaviour {
             this.ShowBonus();
         }
         else {
-            City2017Stats.SendNewEvent("Screen - Summary - Ad - Available");
+            City2017Stats.SendNewEvent("Screen - Summary - Ad - NotAvailable");
         }
     }
 

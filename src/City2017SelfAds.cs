@@ -116,7 +116,7 @@ public class City2017SelfAds : MonoBehaviour
 
 	private IEnumerator DownloadCornerImage(string imageUrl)
 	{
-		Debug.Log("DownloadBottomImage " + imageUrl);
+		Debug.Log("DownloadCornerImage " + imageUrl);
 		WWW www = new WWW(imageUrl);
 		yield return www;
 		if (!string.IsNullOrEmpty(www.error))

@@ -80,10 +80,12 @@ public static class Program
         bool called = false;
         foreach (MonoBehaviour b in targets)
         {
-            MethodInfo method = b.GetType().GetMethods().FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1));
+            MethodInfo method = b.GetType().GetMethods().FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1))
+                ?? b.GetType().GetMethods().FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == 1 && m.GetParameters()[0].IsOptional);
             if (method == null)
                 continue;
-            object[] values = arg == null ? null : new[] { Convert.ChangeType(arg, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+            ParameterInfo[] ps = method.GetParameters();
+            object[] values = ps.Length == 0 ? null : new[] { arg == null ? ps[0].DefaultValue : Convert.ChangeType(arg, ps[0].ParameterType, CultureInfo.InvariantCulture) };
             method.Invoke(b, values);
             called = true;
         }

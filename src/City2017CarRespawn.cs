@@ -56,11 +56,12 @@ public class City2017CarRespawn : MonoBehaviour
 		
 		hand.ResetValue();
 
-		// No street detector yet, so the car goes to the fixed start position instead.
+		// No street detector yet, so the car goes to the fixed start position; the lock clears 1 s later.
 		if(!detector)
 		{
 			RespawnOnStart();
 			
+			StartCoroutine(Unlock());
 			return;
 		}
 

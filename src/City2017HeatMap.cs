@@ -64,7 +64,7 @@ public class HeatMap : MonoBehaviour
 				temp.transform.localPosition = new Vector3(countX * resolution + resolution/2, 0, countY * resolution + resolution / 2);
 				temp.transform.localScale = new Vector3(resolution, resolution, resolution);
 
-				int count = GetObjectCount(new Rect(temp.transform.position.x, temp.transform.position.z, resolution, resolution));
+				int count = GetObjectCount(new Rect(temp.transform.position.x - resolution / 2, temp.transform.position.z - resolution / 2, resolution, resolution));
 				script.objectCount = count;
 				if (count == 0)
 				{

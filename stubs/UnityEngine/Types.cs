@@ -187,8 +187,13 @@ namespace UnityEngine
     {
         public static Color color;
 
+        // host: the ends of the lines asked for, in pairs (nothing is drawn)
+        public static readonly System.Collections.Generic.List<Vector3> lines = new System.Collections.Generic.List<Vector3>();
+
         public static void DrawLine(Vector3 from, Vector3 to)
         {
+            lines.Add(from);
+            lines.Add(to);
         }
     }
 }

@@ -9,6 +9,8 @@ using UnityEngine;
 // Options: --prefs FILE keeps the prefs between runs; --editor runs as the editor's play mode.
 public static class Program
 {
+    private static OpeningScene scene;
+
     public static int Main(string[] args)
     {
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
@@ -23,7 +25,7 @@ public static class Program
         var server = new SelfAdsServer();
         Environment.SetEnvironmentVariable("CITY2017_SELFADS_URL", server.SettingsUrl);
 
-        var scene = new OpeningScene();
+        scene = new OpeningScene();
         Player.Step();
         scene.dailyBonus.CheckBonus();
 
@@ -71,10 +73,12 @@ public static class Program
         }
     }
 
-    // What a UI button does: calls the public method on the named object's behaviours.
+    // What a UI button does: calls the public method on the named object's behaviours; as a button
+    // can, it reaches the scene's screens while they are hidden (the pause screen).
     private static void Press(string objectName, string methodName, string arg)
     {
-        var targets = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.gameObject.name == objectName).ToList();
+        var screens = typeof(OpeningScene).GetFields().Select(f => f.GetValue(scene)).OfType<MonoBehaviour>().Where(b => b);
+        var targets = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Concat(screens).Distinct().Where(b => b.gameObject.name == objectName).ToList();
         if (targets.Count == 0)
             throw new ArgumentException("no active object " + objectName);
         bool called = false;

@@ -83,9 +83,7 @@ public abstract class SceneTest : IDisposable
 
     protected static GameObject UI(string name, Transform parent = null)
     {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.transform.SetParent(parent, false);
-        return go;
+        return OpeningScene.UI(name, parent ? parent.gameObject : null);
     }
 
     protected static Text Label(string name, Transform parent = null)

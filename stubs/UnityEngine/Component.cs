@@ -24,20 +24,9 @@ namespace UnityEngine
             set { owner.name = value; }
         }
 
-        public string tag
-        {
-            get { return owner.tag; }
-            set { owner.tag = value; }
-        }
-
         public T GetComponent<T>()
         {
             return owner.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return owner.GetComponent(type);
         }
 
         public T GetComponentInChildren<T>()
@@ -158,11 +147,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine)
         {
             Player.StopCoroutines(this, null, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Player.StopCoroutines(this, null, null);
         }
     }
 

@@ -14,33 +14,14 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            switch (mode)
-            {
-                case ForceMode.Impulse:
-                    velocity += force / mass;
-                    break;
-                case ForceMode.VelocityChange:
-                    velocity += force;
-                    break;
-                case ForceMode.Acceleration:
-                    velocity += force * Time.fixedDeltaTime;
-                    break;
-                default:
-                    velocity += force / mass * Time.fixedDeltaTime;
-                    break;
-            }
+            // An impulse changes the velocity at once; a force over one physics step.
+            velocity += force / mass * (mode == ForceMode.Impulse ? 1f : Time.fixedDeltaTime);
         }
     }
 
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
-
-        public Rigidbody attachedRigidbody
-        {
-            get { return GetComponentInParent<Rigidbody>(); }
-        }
     }
 
     public class BoxCollider : Collider

@@ -10,7 +10,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
         [NonSerialized] internal bool activeSelfFlag = true;
         public int layer;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object")
         {
@@ -97,11 +96,6 @@ namespace UnityEngine
                     return t;
             }
             return default(T);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         }
 
         public T GetComponentInChildren<T>()

@@ -98,11 +98,6 @@ namespace UnityEngine
             return (T)Clone(original, null);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Clone(original, parent);
-        }
-
         // Copies the whole hierarchy of the original's GameObject: fields that point inside the
         // copied hierarchy point at the copy; arrays, lists and [Serializable] classes are copied
         // deeply with the same rule.
@@ -132,7 +127,6 @@ namespace UnityEngine
         {
             var copy = new GameObject(source.name, true);
             copy.layer = source.layer;
-            copy.tag = source.tag;
             copy.activeSelfFlag = source.activeSelfFlag;
             map[source] = copy;
             foreach (Component c in source.components)

@@ -3,12 +3,7 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static System.Random rng = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            rng = new System.Random(seed);
-        }
+        private static readonly System.Random rng = new System.Random();
 
         // 0..1 with both ends included.
         public static float value => rng.Next(0, 16777217) / 16777216f;

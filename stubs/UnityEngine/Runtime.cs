@@ -29,11 +29,6 @@ namespace UnityEngine
         {
             get { return 1f; }
         }
-
-        public static int frameCount
-        {
-            get { return Player.frame; }
-        }
     }
 
     public static class Input

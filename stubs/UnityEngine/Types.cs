@@ -54,9 +54,7 @@ namespace UnityEngine
     public enum ForceMode
     {
         Force = 0,
-        Acceleration = 5,
-        Impulse = 1,
-        VelocityChange = 2
+        Impulse = 1
     }
 
     public enum Space

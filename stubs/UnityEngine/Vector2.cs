@@ -16,7 +16,6 @@ namespace UnityEngine
         }
 
         public static Vector2 zero => new Vector2(0f, 0f);
-        public static Vector2 one => new Vector2(1f, 1f);
         public static Vector2 up => new Vector2(0f, 1f);
 
         public float sqrMagnitude => x * x + y * y;
@@ -46,11 +45,6 @@ namespace UnityEngine
             float cos = (from.x * to.x + from.y * to.y) / denom;
             cos = Math.Clamp(cos, -1f, 1f);
             return (float)(Math.Acos(cos) * (180.0 / Math.PI));
-        }
-
-        public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t)
-        {
-            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
         }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);

@@ -70,11 +70,6 @@ namespace UnityEngine
                 a.x * b.y - a.y * b.x);
         }
 
-        public static float Dot(Vector3 a, Vector3 b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z;
-        }
-
         public static Vector3 Scale(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
@@ -83,27 +78,6 @@ namespace UnityEngine
         public static float SqrMagnitude(Vector3 v)
         {
             return v.sqrMagnitude;
-        }
-
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            return LerpUnclamped(a, b, Math.Clamp(t, 0f, 1f));
-        }
-
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
-        {
-            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-        }
-
-        public static float Angle(Vector3 from, Vector3 to)
-        {
-            float denom = (float)Math.Sqrt((double)from.sqrMagnitude * to.sqrMagnitude);
-            if (denom < 1e-15f)
-            {
-                return 0f;
-            }
-            float cos = Math.Clamp(Dot(from, to) / denom, -1f, 1f);
-            return (float)(Math.Acos(cos) * (180.0 / Math.PI));
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);

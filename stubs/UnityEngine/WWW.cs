@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             request = Task.Run(async () =>
             {
                 using (HttpResponseMessage response = await client.GetAsync(url))
@@ -24,8 +23,6 @@ namespace UnityEngine
                 }
             });
         }
-
-        public string url { get; private set; }
 
         public bool isDone
         {

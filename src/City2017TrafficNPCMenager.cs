@@ -7,11 +7,6 @@ public static class City2017TrafficNPCMenager
 
 	public static void DestroyNPC()
 	{
-		// Clamped at zero so an extra destroy call cannot push the count negative.
 		npcCount--;
-		if (npcCount < 0)
-		{
-			npcCount = 0;
-		}
 	}
 }

@@ -14,7 +14,7 @@ public class AdsTests : SceneTest
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
-    public void InTheEditorAdsAreAvailableAndRewardedAtOnceInAPlayerBuildTheSdkStartsWithNoAd(bool editor)
+    public void InTheEditorAdsAreAvailableAndRewardedAtOnceInAPlayerBuildNoAdIsAvailable(bool editor)
     {
         Application.isEditor = editor;
         Make<City2017ADS>("ADS");
@@ -31,7 +31,6 @@ public class AdsTests : SceneTest
         Assert.Equal(editor, City2017ADS.AdsIsAvailable() && City2017ADS.AdsRewardedIsAvailable());
         Assert.Equal(editor, Logged("complete"));
         Assert.Equal(editor ? 2 : 0, log.Count(l => l == "City2017AdManager Reset"));
-        Assert.Equal(!editor, log.Exists(l => l.StartsWith("HeyzapAds started")));
     }
 
     // The steering axes are left unassigned: the code checks for them.

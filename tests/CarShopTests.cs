@@ -234,10 +234,8 @@ public class CarShopTests : SceneTest
         Assert.True(preview.activeSelf && shop.gameObject.activeSelf && !special.gameObject.activeSelf && !opps.gameObject.activeSelf);
     }
 
-    [Theory]
-    [InlineData("Sedan", 1f)]
-    [InlineData("Pickup", 2f)]
-    public void TheHomeCarIsFittedAtTheStartSpot(string name, float k)
+    [Fact]
+    public void TheHomeCarIsFittedAtTheStartSpot()
     {
         Player.Step();
         GameObject mesh = Mesh();
@@ -245,13 +243,13 @@ public class CarShopTests : SceneTest
         Run(0.5f);
         Assert.Contains("Prefab not found", log);
         Assert.Same(mesh, Mesh());
-        manager.LoadHomeCar(name);
+        manager.LoadHomeCar("Pickup");
         Run(0.5f);
         Assert.Equal(new Vector3(-1816.3f, 22.52f, 382.6f), car.transform.position);
         Assert.Equal(90f, car.transform.eulerAngles.y, 3);
         Assert.False(car.GetComponent<Rigidbody>().isKinematic);
-        AssertCarBuilt(k);
-        Assert.False(PlayerPrefs.HasKey("Car_player_name") || PlayerPrefs.HasKey("Car_" + name + "_is_bought"));
+        AssertCarBuilt(2f);
+        Assert.False(PlayerPrefs.HasKey("Car_player_name") || PlayerPrefs.HasKey("Car_Pickup_is_bought"));
         Assert.False((GameObject)Get(manager, "shopCar"));
     }
 

@@ -54,25 +54,12 @@ public abstract class SceneTest : IDisposable
     // Sets fields by name, as the scene's serialized values: Set(obj, "field", value, ...).
     protected static T Set<T>(T target, params object[] fieldValues)
     {
-        for (int i = 0; i < fieldValues.Length; i += 2)
-            Field(target.GetType(), (string)fieldValues[i]).SetValue(target, fieldValues[i + 1]);
-        return target;
+        return OpeningScene.Set(target, fieldValues);
     }
 
     protected static object Get(object target, string field)
     {
-        return Field(target.GetType(), field).GetValue(target);
-    }
-
-    private static FieldInfo Field(Type type, string name)
-    {
-        for (Type t = type; t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-                return f;
-        }
-        throw new ArgumentException(type.Name + " has no field " + name);
+        return OpeningScene.Field(target, field).GetValue(target);
     }
 
     // A new object holding T, its fields set.

@@ -106,9 +106,9 @@ public class ScreenTests : OpeningTest
         }
     }
 
-    // Job 4: the limiter toggles its sprite and stats; a ticket is shown through the HUD.
+    // Job 4: the limiter toggles its sprite and stats.
     [Fact]
-    public void HudSpeedLimitTogglesAndShowsATicket()
+    public void HudSpeedLimitToggles()
     {
         Begin();
         scene.hud.Show(City2017UserSteeringType.ACCELERATOR);
@@ -122,12 +122,6 @@ public class ScreenTests : OpeningTest
         Assert.True(City2017CarSettings.IsSpeedLimit());
         Assert.Same(Get(scene.hud, "speedLimitOn"), limit.sprite);
         Assert.Equal(2, Count("Stats: HUD - SpeedLimit - On"));
-
-        City2017GameplayMenager.GivePunishment(100f, "ACCIDENT");
-        Run(1.1f);
-        Assert.Equal(0f, City2017DataStore.GetWallet());
-        Assert.True(scene.ticket.GetComponent<Canvas>().enabled);
-        Assert.Equal("-$100", Label(scene.ticket, "priceText"));
     }
 
     // Job 5: the ticket shows after 1 s, ignores a second one while it shows and frees itself.

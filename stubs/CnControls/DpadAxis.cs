@@ -1,4 +1,4 @@
-// Stand-in for CN Controls (CnControls): one axis of an on-screen d-pad.
+// Replacement of CN Controls (CnControls): one axis of an on-screen d-pad.
 using UnityEngine;
 
 namespace CnControls

@@ -1,4 +1,4 @@
-// Stand-in for CN Controls (CnControls): an on-screen button.
+// Replacement of CN Controls (CnControls): an on-screen button.
 using UnityEngine;
 
 namespace CnControls

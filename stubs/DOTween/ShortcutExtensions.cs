@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening): the shortcut methods that start a tween on a component.
+// Replacement of DOTween (DG.Tweening): the shortcut methods that start a tween on a component.
 using System;
 using UnityEngine;
 using UnityEngine.UI;

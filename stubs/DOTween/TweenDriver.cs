@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening.Core): the behaviour on a hidden object that runs the tweens.
+// Replacement of DOTween (DG.Tweening.Core): the behaviour on a hidden object that runs the tweens.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening): the tween object, its callbacks and its ease curves.
+// Replacement of DOTween (DG.Tweening): the tween object, its callbacks and its ease curves.
 using System;
 using DG.Tweening.Core;
 

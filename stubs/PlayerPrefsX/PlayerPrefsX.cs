@@ -1,4 +1,4 @@
-// Stand-in for PlayerPrefsX (the ArrayPrefs2 helper): booleans kept in PlayerPrefs.
+// Replacement of PlayerPrefsX (the ArrayPrefs2 helper): booleans kept in PlayerPrefs.
 using UnityEngine;
 
 public static class PlayerPrefsX

@@ -1,4 +1,4 @@
-// Stand-in for Simple Waypoint System (SWS): a path sampled in pathDetail * 10 points per segment.
+// Replacement of Simple Waypoint System (SWS): a path sampled in pathDetail * 10 points per segment.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for Simple Waypoint System (SWS): a path given by its waypoint transforms.
+// Replacement of Simple Waypoint System (SWS): a path given by its waypoint transforms.
 using UnityEngine;
 
 namespace SWS

@@ -63,11 +63,6 @@ namespace UnityEngine
         {
             owner.SendMessage(methodName, value);
         }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            owner.SendMessage(methodName, value, options);
-        }
     }
 
     public class Behaviour : Component
@@ -108,11 +103,6 @@ namespace UnityEngine
             Player.AddInvoke(this, methodName, time, repeatRate);
         }
 
-        public void CancelInvoke()
-        {
-            Player.CancelInvoke(this, null);
-        }
-
         public void CancelInvoke(string methodName)
         {
             Player.CancelInvoke(this, methodName);
@@ -120,7 +110,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return Player.StartCoroutine(this, routine, null);
+            return Player.StartCoroutine(this, routine);
         }
 
         public Coroutine StartCoroutine(string methodName)
@@ -136,17 +126,12 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return Player.StartCoroutine(this, routine, methodName);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            Player.StopCoroutines(this, methodName, null);
+            return Player.StartCoroutine(this, routine);
         }
 
         public void StopCoroutine(Coroutine routine)
         {
-            Player.StopCoroutines(this, null, routine);
+            Player.StopCoroutines(this, routine);
         }
     }
 
@@ -187,7 +172,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string methodName;
         internal bool done;
         internal object waitingOn;
         internal float resumeAt;

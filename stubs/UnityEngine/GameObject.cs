@@ -157,11 +157,6 @@ namespace UnityEngine
             SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
         // Calls the method on every behaviour of an active object; an IEnumerator method starts as
         // a coroutine.
         public void SendMessage(string methodName, object value, SendMessageOptions options)

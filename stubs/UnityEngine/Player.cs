@@ -159,7 +159,7 @@ namespace UnityEngine
             {
                 object result = method.Invoke(b, method.GetParameters().Length == 1 ? new[] { value } : null);
                 if (asCoroutine && result is IEnumerator routine)
-                    StartCoroutine(b, routine, name);
+                    StartCoroutine(b, routine);
             }
             catch (TargetInvocationException e)
             {
@@ -226,7 +226,7 @@ namespace UnityEngine
                 bool now = b.owner.activeInHierarchy;
                 if (before[i] && !now)
                 {
-                    StopCoroutines(b, null, null);
+                    StopCoroutines(b, null);
                     if (b.awoken && b.enabled)
                         Call(b, "OnDisable", null, false);
                 }
@@ -247,27 +247,27 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
-            invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
+            invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && i.method == method);
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.owner.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            var co = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(co);
             Advance(co);
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, string methodName, Coroutine routine)
+        internal static void StopCoroutines(MonoBehaviour owner, Coroutine routine)
         {
             foreach (Coroutine co in coroutines)
             {
-                if (ReferenceEquals(co.owner, owner) && (methodName == null || co.methodName == methodName) && (routine == null || co == routine))
+                if (ReferenceEquals(co.owner, owner) && (routine == null || co == routine))
                     co.done = true;
             }
         }
@@ -313,7 +313,7 @@ namespace UnityEngine
             if (current is WaitForSeconds wait)
                 co.resumeAt = time + wait.seconds;
             else if (current is IEnumerator nested && !(current is CustomYieldInstruction))
-                co.waitingOn = StartCoroutine(co.owner, nested, null);
+                co.waitingOn = StartCoroutine(co.owner, nested);
         }
 
         internal static void ScheduleDestroy(Object obj, float delay)
@@ -372,7 +372,7 @@ namespace UnityEngine
             if (c is MonoBehaviour b)
             {
                 invokes.RemoveAll(i => ReferenceEquals(i.owner, b));
-                StopCoroutines(b, null, null);
+                StopCoroutines(b, null);
             }
         }
     }

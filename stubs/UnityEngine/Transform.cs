@@ -8,9 +8,9 @@ namespace UnityEngine
 {
     public class Transform : Component, IEnumerable
     {
-        private Vector3 m_LocalPosition;
-        private Quaternion m_LocalRotation = Quaternion.identity;
-        private Vector3 m_LocalScale = Vector3.one;
+        private Vector3 localPositionValue;
+        private Quaternion localRotationValue = Quaternion.identity;
+        private Vector3 localScaleValue = Vector3.one;
         [NonSerialized] private Transform parentTransform;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
 
@@ -18,11 +18,6 @@ namespace UnityEngine
         {
             get { return parentTransform; }
             set { SetParent(value, true); }
-        }
-
-        public void SetParent(Transform p)
-        {
-            SetParent(p, true);
         }
 
         public void SetParent(Transform p, bool worldPositionStays)
@@ -35,7 +30,7 @@ namespace UnityEngine
                 position = pos;
                 rotation = rot;
                 Vector3 parentScale = p == null ? Vector3.one : p.lossyScale;
-                m_LocalScale = new Vector3(Divide(scale.x, parentScale.x), Divide(scale.y, parentScale.y), Divide(scale.z, parentScale.z));
+                localScaleValue = new Vector3(Divide(scale.x, parentScale.x), Divide(scale.y, parentScale.y), Divide(scale.z, parentScale.z));
             }
         }
 
@@ -50,9 +45,9 @@ namespace UnityEngine
         internal void UpgradeToRect()
         {
             var rect = new RectTransform();
-            rect.m_LocalPosition = m_LocalPosition;
-            rect.m_LocalRotation = m_LocalRotation;
-            rect.m_LocalScale = m_LocalScale;
+            rect.localPositionValue = localPositionValue;
+            rect.localRotationValue = localRotationValue;
+            rect.localScaleValue = localScaleValue;
             rect.owner = owner;
             owner.components[0] = rect;
             rect.parentTransform = parentTransform;
@@ -83,38 +78,38 @@ namespace UnityEngine
 
         public Vector3 localPosition
         {
-            get { return m_LocalPosition; }
-            set { m_LocalPosition = value; }
+            get { return localPositionValue; }
+            set { localPositionValue = value; }
         }
 
         public Quaternion localRotation
         {
-            get { return m_LocalRotation; }
-            set { m_LocalRotation = value; }
+            get { return localRotationValue; }
+            set { localRotationValue = value; }
         }
 
         public Vector3 localScale
         {
-            get { return m_LocalScale; }
-            set { m_LocalScale = value; }
+            get { return localScaleValue; }
+            set { localScaleValue = value; }
         }
 
         public Vector3 localEulerAngles
         {
-            get { return m_LocalRotation.eulerAngles; }
-            set { m_LocalRotation = Quaternion.Euler(value); }
+            get { return localRotationValue.eulerAngles; }
+            set { localRotationValue = Quaternion.Euler(value); }
         }
 
         public Vector3 position
         {
-            get { return parentTransform == null ? m_LocalPosition : parentTransform.TransformPoint(m_LocalPosition); }
-            set { m_LocalPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+            get { return parentTransform == null ? localPositionValue : parentTransform.TransformPoint(localPositionValue); }
+            set { localPositionValue = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
         }
 
         public Quaternion rotation
         {
-            get { return parentTransform == null ? m_LocalRotation : parentTransform.rotation * m_LocalRotation; }
-            set { m_LocalRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+            get { return parentTransform == null ? localRotationValue : parentTransform.rotation * localRotationValue; }
+            set { localRotationValue = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
         public Vector3 eulerAngles
@@ -125,7 +120,7 @@ namespace UnityEngine
 
         public Vector3 lossyScale
         {
-            get { return parentTransform == null ? m_LocalScale : Vector3.Scale(parentTransform.lossyScale, m_LocalScale); }
+            get { return parentTransform == null ? localScaleValue : Vector3.Scale(parentTransform.lossyScale, localScaleValue); }
         }
 
         public Vector3 forward
@@ -135,15 +130,15 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 point)
         {
-            Vector3 local = m_LocalRotation * Vector3.Scale(m_LocalScale, point) + m_LocalPosition;
+            Vector3 local = localRotationValue * Vector3.Scale(localScaleValue, point) + localPositionValue;
             return parentTransform == null ? local : parentTransform.TransformPoint(local);
         }
 
         public Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 p = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
-            p = Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition);
-            return new Vector3(Divide(p.x, m_LocalScale.x), Divide(p.y, m_LocalScale.y), Divide(p.z, m_LocalScale.z));
+            p = Quaternion.Inverse(localRotationValue) * (p - localPositionValue);
+            return new Vector3(Divide(p.x, localScaleValue.x), Divide(p.y, localScaleValue.y), Divide(p.z, localScaleValue.z));
         }
 
         private static float Divide(float a, float b)
@@ -162,15 +157,10 @@ namespace UnityEngine
             rotation = Quaternion.Euler(pitch, yaw, 0f);
         }
 
-        public void Rotate(Vector3 eulers)
-        {
-            Rotate(eulers, Space.Self);
-        }
-
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
             if (relativeTo == Space.Self)
-                m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
+                localRotationValue = localRotationValue * Quaternion.Euler(eulers);
             else
                 rotation = Quaternion.Euler(eulers) * rotation;
         }

@@ -6,30 +6,18 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9
+        Keypad1, Keypad2, Keypad3, Keypad4
     }
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
+        Android,
+        LinuxPlayer
     }
 
     public enum LogType
     {
         Error,
-        Assert,
         Warning,
         Log,
         Exception
@@ -43,18 +31,13 @@ namespace UnityEngine
 
     public enum PrimitiveType
     {
-        Sphere,
-        Capsule,
-        Cylinder,
-        Cube,
-        Plane,
-        Quad
+        Cube
     }
 
     public enum ForceMode
     {
-        Force = 0,
-        Impulse = 1
+        Force,
+        Impulse
     }
 
     public enum Space
@@ -65,32 +48,19 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        RGB24 = 3,
-        RGBA32 = 4,
-        DXT1 = 10,
-        DXT5 = 12
+        DXT1
     }
 
     public enum TouchPhase
     {
         Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public enum TextAnchor
     {
-        UpperLeft,
-        UpperCenter,
-        UpperRight,
-        MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        LowerLeft,
-        LowerCenter,
-        LowerRight
+        UpperLeft
     }
 
     [AttributeUsage(AttributeTargets.Field)]

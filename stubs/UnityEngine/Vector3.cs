@@ -17,21 +17,10 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-            z = 0f;
-        }
-
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
         public static Vector3 one => new Vector3(1f, 1f, 1f);
         public static Vector3 up => new Vector3(0f, 1f, 0f);
-        public static Vector3 down => new Vector3(0f, -1f, 0f);
         public static Vector3 forward => new Vector3(0f, 0f, 1f);
-        public static Vector3 back => new Vector3(0f, 0f, -1f);
-        public static Vector3 right => new Vector3(1f, 0f, 0f);
-        public static Vector3 left => new Vector3(-1f, 0f, 0f);
 
         public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
@@ -41,7 +30,7 @@ namespace UnityEngine
             get
             {
                 float m = magnitude;
-                return m > 1e-5f ? new Vector3(x / m, y / m, z / m) : zero;
+                return m > 0f ? new Vector3(x / m, y / m, z / m) : zero;
             }
         }
 
@@ -82,19 +71,11 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
-        // Like the engine: equal when the difference is tiny.
-        public static bool operator ==(Vector3 a, Vector3 b)
-        {
-            float dx = a.x - b.x;
-            float dy = a.y - b.y;
-            float dz = a.z - b.z;
-            return dx * dx + dy * dy + dz * dz < 1e-10f;
-        }
+        // Equal within a small tolerance: positions pass through the transform chain.
+        public static bool operator ==(Vector3 a, Vector3 b) => Distance(a, b) < 0.00001f;
 
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 

@@ -1,4 +1,4 @@
-// Stand-in for iTween: ValueTo, a float tween run by an iTween component on the target object.
+// Replacement of iTween: ValueTo, a float tween run by an iTween component on the target object.
 using System;
 using System.Collections;
 using UnityEngine;

@@ -12,7 +12,7 @@ namespace DG.Tweening
             Vector3 from = Vector3.zero;
             return new Tweener(target, duration,
                 () => from = target.localScale,
-                t => target.localScale = Lerp(from, endValue, t, false));
+                t => target.localScale = Lerp(from, endValue, t));
         }
 
         // Plain interpolation of the Euler numbers, so an end of 755 turns more than twice.
@@ -21,7 +21,7 @@ namespace DG.Tweening
             Vector3 from = Vector3.zero;
             return new Tweener(target, duration,
                 () => from = target.localEulerAngles,
-                t => target.localEulerAngles = Lerp(from, endValue, t, false));
+                t => target.localEulerAngles = Lerp(from, endValue, t));
         }
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
@@ -29,15 +29,15 @@ namespace DG.Tweening
             Vector3 from = Vector3.zero;
             return new Tweener(target, duration,
                 () => from = target.position,
-                t => target.position = Lerp(from, endValue, t, snapping));
+                t => target.position = Lerp(from, endValue, t));
         }
 
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 from = Vector3.zero;
             return new Tweener(target, duration,
                 () => from = target.localPosition,
-                t => target.localPosition = Lerp(from, endValue, t, snapping));
+                t => target.localPosition = Lerp(from, endValue, t));
         }
 
         // Moves only the local y; x and z stay whatever they are at each frame.
@@ -49,7 +49,7 @@ namespace DG.Tweening
                 t =>
                 {
                     Vector3 p = target.localPosition;
-                    target.localPosition = new Vector3(p.x, Lerp(from, endValue, t, snapping), p.z);
+                    target.localPosition = new Vector3(p.x, Lerp(from, endValue, t), p.z);
                 });
         }
 
@@ -58,7 +58,7 @@ namespace DG.Tweening
             Vector2 from = Vector2.zero;
             return new Tweener(target, duration,
                 () => from = target.sizeDelta,
-                t => target.sizeDelta = new Vector2(Lerp(from.x, endValue.x, t, snapping), Lerp(from.y, endValue.y, t, snapping)));
+                t => target.sizeDelta = new Vector2(Lerp(from.x, endValue.x, t), Lerp(from.y, endValue.y, t)));
         }
 
         public static Tweener DOFillAmount(this Image target, float endValue, float duration)
@@ -67,7 +67,7 @@ namespace DG.Tweening
             float from = 0f;
             return new Tweener(target, duration,
                 () => from = target.fillAmount,
-                t => target.fillAmount = Lerp(from, endValue, t, false));
+                t => target.fillAmount = Lerp(from, endValue, t));
         }
 
         // Changes only the alpha of the color (Image and Text both are Graphics).
@@ -79,7 +79,7 @@ namespace DG.Tweening
                 t =>
                 {
                     Color c = target.color;
-                    target.color = new Color(c.r, c.g, c.b, Lerp(from, endValue, t, false));
+                    target.color = new Color(c.r, c.g, c.b, Lerp(from, endValue, t));
                 });
         }
 
@@ -89,21 +89,21 @@ namespace DG.Tweening
             return new Tweener(target, duration,
                 () => from = target.color,
                 t => target.color = new Color(
-                    Lerp(from.r, endValue.r, t, false),
-                    Lerp(from.g, endValue.g, t, false),
-                    Lerp(from.b, endValue.b, t, false),
-                    Lerp(from.a, endValue.a, t, false)));
+                    Lerp(from.r, endValue.r, t),
+                    Lerp(from.g, endValue.g, t),
+                    Lerp(from.b, endValue.b, t),
+                    Lerp(from.a, endValue.a, t)));
         }
 
-        private static float Lerp(float from, float to, float t, bool snapping)
+        // No caller asks for snapping, so values are never rounded.
+        private static float Lerp(float from, float to, float t)
         {
-            float value = t == 1f ? to : from + (to - from) * t;
-            return snapping ? (float)Math.Round(value) : value;
+            return t == 1f ? to : from + (to - from) * t;
         }
 
-        private static Vector3 Lerp(Vector3 from, Vector3 to, float t, bool snapping)
+        private static Vector3 Lerp(Vector3 from, Vector3 to, float t)
         {
-            return new Vector3(Lerp(from.x, to.x, t, snapping), Lerp(from.y, to.y, t, snapping), Lerp(from.z, to.z, t, snapping));
+            return new Vector3(Lerp(from.x, to.x, t), Lerp(from.y, to.y, t), Lerp(from.z, to.z, t));
         }
     }
 }

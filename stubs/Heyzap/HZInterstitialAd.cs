@@ -7,11 +7,9 @@ namespace Heyzap
     {
         public delegate void AdDisplayListener(string adState, string adTag);
 
-        internal static AdDisplayListener Listener { get; private set; }
-
+        // No ad is ever shown here, so the listener is never told anything.
         public static void SetDisplayListener(AdDisplayListener listener)
         {
-            Listener = listener;
         }
 
         // No ad network can be reached, so no ad is ever loaded.

@@ -9,16 +9,14 @@ namespace Heyzap
 
         public const int FLAG_NO_OPTIONS = 0;
 
-        internal static NetworkCallbackListener Listener { get; private set; }
-
         public static void Start(string publisherId, int options)
         {
             Debug.Log("HeyzapAds started: publisher " + publisherId + ", options " + options);
         }
 
+        // No ad network is reachable here, so none ever calls back.
         public static void SetNetworkCallbackListener(NetworkCallbackListener listener)
         {
-            Listener = listener;
         }
 
         public static void ShowMediationTestSuite()

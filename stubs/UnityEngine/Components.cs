@@ -10,12 +10,11 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         public bool isKinematic;
         public bool detectCollisions = true;
-        public float mass = 1f;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            // An impulse changes the velocity at once; a force over one physics step.
-            velocity += force / mass * (mode == ForceMode.Impulse ? 1f : Time.fixedDeltaTime);
+            // With a mass of 1: an impulse changes the velocity at once; a force over one physics step.
+            velocity += force * (mode == ForceMode.Impulse ? 1f : Time.fixedDeltaTime);
         }
     }
 

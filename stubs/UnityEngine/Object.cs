@@ -61,14 +61,9 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            Destroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
             if (IsNull(obj))
                 return;
-            Player.ScheduleDestroy(obj, t);
+            Player.ScheduleDestroy(obj);
         }
 
         public static void DestroyImmediate(Object obj)

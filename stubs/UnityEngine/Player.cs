@@ -24,7 +24,7 @@ namespace UnityEngine
         private static readonly List<GameObject> objects = new List<GameObject>();
         private static readonly List<InvokeCall> invokes = new List<InvokeCall>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        private static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+        private static readonly List<Object> pendingDestroy = new List<Object>();
         private static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
 
         internal static int frame;
@@ -66,13 +66,10 @@ namespace UnityEngine
             }
             coroutines.RemoveAll(c => c.done);
             Message("OnGUI");
-            foreach (var pair in pendingDestroy.ToList())
+            foreach (Object obj in pendingDestroy.ToList())
             {
-                if (pair.Value <= time + 1e-4f)
-                {
-                    pendingDestroy.Remove(pair);
-                    DestroyNow(pair.Key);
-                }
+                pendingDestroy.Remove(obj);
+                DestroyNow(obj);
             }
             Input.EndFrame();
         }
@@ -316,9 +313,9 @@ namespace UnityEngine
                 co.waitingOn = StartCoroutine(co.owner, nested);
         }
 
-        internal static void ScheduleDestroy(Object obj, float delay)
+        internal static void ScheduleDestroy(Object obj)
         {
-            pendingDestroy.Add(new KeyValuePair<Object, float>(obj, time + delay));
+            pendingDestroy.Add(obj);
         }
 
         // Destroys at once: OnDisable and OnDestroy on the behaviours, a GameObject takes its

@@ -5,17 +5,9 @@ namespace UnityEngine
     {
         private static readonly System.Random rng = new System.Random();
 
-        // 0..1 with both ends included.
-        public static float value => rng.Next(0, 16777217) / 16777216f;
-
         public static float Range(float min, float max)
         {
-            return min + (max - min) * value;
-        }
-
-        public static int Range(int min, int max)
-        {
-            return max <= min ? min : rng.Next(min, max);
+            return min + (max - min) * (float)rng.NextDouble();
         }
 
         public static Vector3 insideUnitSphere

@@ -99,8 +99,6 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point;
-        public float distance;
     }
 
     public class GUIStyleState

@@ -45,10 +45,6 @@ public class iTween : MonoBehaviour
         {
             tween.easeType = (EaseType)ease;
         }
-        else if (ease is string)
-        {
-            tween.easeType = (EaseType)Enum.Parse(typeof(EaseType), (string)ease, true);
-        }
         tween.onUpdate = Find(args, "onupdate") as string;
         tween.onComplete = Find(args, "oncomplete") as string;
     }

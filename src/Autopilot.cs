@@ -11,6 +11,10 @@ public class AutoPilot : MonoBehaviour {
 	/// seconds.
 	/// </summary>
 	private int count = 10000;
+	/// <summary>
+	/// Samples that playback runs through: those recorded this run, else the whole capacity.
+	/// </summary>
+	private int length = 10000;
 	public GameObject target;
 	public bool record;
 	public bool play;
@@ -41,12 +45,12 @@ public class AutoPilot : MonoBehaviour {
 		else if (play)
 		{
 			// The id advances before the read, so sample 0 is applied only by StartAutoPlay. At
-			// the end playback stops and holds the last sample.
+			// the last recorded sample playback stops and holds it.
 			id++;
-			if (id >= count)
+			if (id >= length)
 			{
 				play = false;
-				id = count - 1;
+				id = length - 1;
 			}
 			target.transform.position = position[id];
 			target.transform.rotation = rotation[id];
@@ -67,6 +71,7 @@ public class AutoPilot : MonoBehaviour {
 		position[id] = pos;
 		rotation[id] = rot;
 		id++;
+		length = id;
 	}
 
 	public void StartAutoPlay()

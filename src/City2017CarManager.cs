@@ -189,7 +189,8 @@ public class City2017CarManager : MonoBehaviour
 
 	/// <summary>
 	/// Rebuilds the player car from shopCar: body, door, lights, exhaust, client and fuel points,
-	/// wheels and collider. Requires shopCar to hold a City2017CarPrefab.
+	/// wheels and collider. Requires shopCar to hold a City2017CarPrefab, found even while the
+	/// home car's instance is inactive.
 	/// </summary>
 	public void ChangeCar()
 	{
@@ -214,7 +215,7 @@ public class City2017CarManager : MonoBehaviour
 		
 		carPrefabGameObject = shopCar;
 		
-		carPrefab = carPrefabGameObject.GetComponentInChildren<City2017CarPrefab>();
+		carPrefab = carPrefabGameObject.GetComponentInChildren<City2017CarPrefab>(true);
 
 		// Each old part is destroyed before its replacement is taken from the new body, so every
 		// slot ends up holding only the new car's object.

@@ -132,8 +132,8 @@ public class City2017GUIBonus : MonoBehaviour
         bonusBackImage.rectTransform.localPosition = new Vector3(62.5f, 0.0f, 0.0f);
         bonusBackImage.rectTransform.sizeDelta = new Vector2(0.0f, 0.0f);
         bonusBackImage.rectTransform.DOSizeDelta(new Vector2(400.0f, 400.0f), 1.0f).SetDelay(displayDelay).SetEase(Ease.OutQuint).OnStart(StartAnimation);
-        bonusBackImage.transform.DOLocalMove(new Vector3(0.0f, 0.0f, 0.0f), 1.0f).SetDelay(0.5f).SetDelay(displayDelay).SetEase(Ease.OutQuint);
-        bonusBackImage.rectTransform.DOSizeDelta(new Vector2(900.0f, 400.0f), 1.0f).SetDelay(0.5f).SetDelay(displayDelay).SetEase(Ease.OutQuint);
+        bonusBackImage.transform.DOLocalMove(new Vector3(0.0f, 0.0f, 0.0f), 1.0f).SetDelay(displayDelay + 0.5f).SetEase(Ease.OutQuint);
+        bonusBackImage.rectTransform.DOSizeDelta(new Vector2(900.0f, 400.0f), 1.0f).SetDelay(displayDelay + 0.5f).SetEase(Ease.OutQuint);
 
         bonusExtraBackImage.rectTransform.sizeDelta = new Vector2(0.0f, 0.0f);
         bonusExtraBackImage.rectTransform.DOSizeDelta(new Vector2(110.0f, 110.0f), 0.8f).SetDelay(displayDelay + 1.0f).SetEase(Ease.OutQuint);
@@ -141,9 +141,9 @@ public class City2017GUIBonus : MonoBehaviour
         bonusExtraImage.rectTransform.sizeDelta = new Vector2(0.0f, 0.0f);
         bonusExtraImage.rectTransform.DOSizeDelta(new Vector2(110.0f, 110.0f), 0.8f).SetDelay(displayDelay + 1.0f).SetEase(Ease.OutQuint);
 
-        // The fill drains from 1 to 0 over bonusTime once the display delay passes, then HideBonus
-        // runs. Kept in tw so it can be paused or killed.
-        tw = bonusPercentImage.DOFillAmount(0.0f, bonusTime).SetDelay(2.0f).SetDelay(displayDelay).OnComplete(HideBonus);
+        // The fill drains from 1 to 0 over bonusTime from 2 s after the display delay, then
+        // HideBonus runs. Kept in tw so it can be paused or killed.
+        tw = bonusPercentImage.DOFillAmount(0.0f, bonusTime).SetDelay(displayDelay + 2.0f).OnComplete(HideBonus);
 
         return true;
     }

@@ -38,6 +38,7 @@ public class City2017GUIDailyBonus : MonoBehaviour
 	[SerializeField] private Color goldDisable;
 	private int activeDay;
 	private bool reset = false;
+	private bool hidden = false;
 	[SerializeField] private City2017GUIStart guiStartScreen;
 
 	[SerializeField] private float[] crash;
@@ -246,6 +247,13 @@ public class City2017GUIDailyBonus : MonoBehaviour
 
 	public void Hide ()
 	{
+		// The play button stays up while it shrinks; a second press pays nothing more.
+		if (hidden)
+		{
+			return;
+		}
+		hidden = true;
+
 		for (int i = 0; i < dayCount; i ++ )
 		{
 			dayCaption [i].GetComponent<Text> ( ).DOColor (whiteDisable, 0.5f);

@@ -89,8 +89,8 @@ public class City2017GUIFuel : MonoBehaviour
         yPosition = centerPanel.transform.position.y;
         walletLabel.GetComponent<Text>().text = "$ " + City2017DataStore.GetWallet().ToString("#,###0");
         // Shifts the banner down by 135 units scaled to a 540-tall reference, so at 1080 it moves
-        // 270; ShowSummary moves it back up by the same amount. The offsets must stay equal or the
-        // banner drifts each time the screen opens.
+        // 270; ShowSummary, or ExitClick, moves it back up by the same amount. The offsets must
+        // stay equal or the banner drifts each time the screen opens.
         bottomBanner.transform.position = new Vector3(bottomBanner.transform.position.x, bottomBanner.transform.position.y - 135f * Screen.currentResolution.height / 540f, 0f);
 
         // Zero duration makes the backdrop fully transparent at once, so ShowSummary can fade it
@@ -158,6 +158,7 @@ public class City2017GUIFuel : MonoBehaviour
         City2017Stats.SendNewEvent("Screen - Fuel - ExitClick");
         City2017SoundManager.PlayButtonSound1();
         HidePanel();
+        bottomBanner.transform.position = new Vector3(bottomBanner.transform.position.x, bottomBanner.transform.position.y + 135f * Screen.currentResolution.height / 540f, 0f);
         City2017GameCore.StartRefuelingPump();
 
         if (cameraInside)

@@ -57,12 +57,19 @@ public class City2017GUIHUD : MonoBehaviour
         rightButtons.GetComponent<RectTransform>().localPosition = rightPositionHide;
 
 
-        // Only the wheel type changes visibility; any other type keeps the scene's defaults.
+        // The wheel type shows the wheel instead of the left and right buttons; any other type
+        // shows the buttons.
         if (sterringType == City2017UserSteeringType.Wheel)
         {
             leftButton.SetActive(false);
             rightButton.SetActive(false);
             wheel.SetActive(true);
+        }
+        else
+        {
+            leftButton.SetActive(true);
+            rightButton.SetActive(true);
+            wheel.SetActive(false);
         }
 
         // Activated before tweening, so the buttons animate in from their hidden positions.

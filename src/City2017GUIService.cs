@@ -140,6 +140,7 @@ public class City2017GUIService : MonoBehaviour
         rightPanel.SetActive(false);
         bottomBanner.SetActive(false);
         closeButton.SetActive(false);
+        CancelInvoke("ShowCloseButton");
 
         // Condition is restored whether or not money is taken. Only the paid path charges the
         // bill.
@@ -173,6 +174,7 @@ public class City2017GUIService : MonoBehaviour
         rightPanel.SetActive(false);
         bottomBanner.SetActive(false);
         closeButton.SetActive(false);
+        CancelInvoke("ShowCloseButton");
         backImage.DOFade(1f, 0.5f);
         // Same fade as in Pay, but with a 0.5 s delay because no repair sound has to play.
         backImage.DOFade(0f, 0.5f).SetDelay(0.5f).OnStart(ShowCar).OnComplete(Hide);
@@ -223,7 +225,7 @@ public class City2017GUIService : MonoBehaviour
         playAdButton.transform.DOScale(new Vector3(5f, 5f, 1f), 0.5f).SetDelay(1.7f).SetEase(Ease.OutBack);
 
         // 2.2 s matches the last button tween (1.7 s delay plus 0.5 s), so the close button
-        // appears only after the menu has finished animating.
+        // appears only after the menu has finished animating; paying or leaving cancels it.
         this.Invoke("ShowCloseButton", 2.2f);
 
         // The bonus panel is offered if either ad type is ready. ShowBonusAds decides later which

@@ -106,9 +106,10 @@ public class City2017GUISummary : MonoBehaviour {
     private void Reset() {
         backImage.CrossFadeAlpha(0f, 0f, false);
 
-        // With no ad of either kind, the bonus panel stays off for the whole showing.
+        // With no ad of either kind, the bonus panel stays off for the whole showing; with one,
+        // it stays off until StartShowBonusAnimation turns it on.
         if (City2017ADS.AdsRewardedIsAvailable() || City2017ADS.AdsIsAvailable()) {
-
+            rightPanel.SetActive(false);
         }
         else {
             rightPanel.SetActive(false);

@@ -339,8 +339,11 @@ public class City2017GuiCarShop : MonoBehaviour
 			City2017Stats.SendNewEvent("Screen - BuyCar - ShowHalfPriceAds - AdsRewardedIsAvailable");
 			City2017Stats.SendNewEvent("Screen - BuyCar - " + this.carName + " - ShowHalfPriceAds - AdsRewardedIsAvailable");
 			// These handlers are removed in both RewardedAdComplete and RewardedAdInComplete. Each
-			// call adds another set, so a second press while one is pending would run the purchase
-			// twice.
+			// call removes any set still pending before adding its own, so a second press while
+			// one is pending runs the purchase once.
+			City2017ADS.RewardedAdsStartShow -= new City2017ADS.adsDelegate(this.RewardedAdsStartShow);
+			City2017ADS.RewardedAdComplete -= new City2017ADS.adsDelegate(this.RewardedAdComplete);
+			City2017ADS.RewardedAdInComplete -= new City2017ADS.adsDelegate(this.RewardedAdInComplete);
 			City2017ADS.RewardedAdsStartShow += new City2017ADS.adsDelegate(this.RewardedAdsStartShow);
 			City2017ADS.RewardedAdComplete += new City2017ADS.adsDelegate(this.RewardedAdComplete);
 			City2017ADS.RewardedAdInComplete += new City2017ADS.adsDelegate(this.RewardedAdInComplete);

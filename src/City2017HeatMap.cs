@@ -96,7 +96,7 @@ public class HeatMap : MonoBehaviour
 			if (rect.Contains(new Vector2(filter.transform.position.x, filter.transform.position.z)))
 			{
 				count++;
-				verticleCount += filter.mesh.vertexCount;
+				verticleCount += filter.sharedMesh.vertexCount;
 			}
 		}
 		// Sums vertices of meshes whose pivot lies inside the rect, not how many objects.

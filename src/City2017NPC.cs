@@ -63,7 +63,7 @@ public class City2017NPC : MonoBehaviour {
     void FixedUpdate() {
 
         // More than 160 units from the player, it takes itself off the line's count and destroys
-        // itself.
+        // itself, once: disabled, it gets no more physics steps before the end of the frame.
         float distance = Vector3.Distance(transform.position, City2017TrafficManager.player.transform.position);
 
         if (distance > 160) {
@@ -72,6 +72,7 @@ public class City2017NPC : MonoBehaviour {
 
             City2017TrafficNPCMenager.DestroyNPC();
             Destroy(this.gameObject);
+            enabled = false;
         }
     }
 
@@ -175,7 +176,7 @@ public class City2017NPC : MonoBehaviour {
         this.roadPositon = position;
     }
 
-    void DrawGizmos() {
+    void OnDrawGizmos() {
 
         Vector3 left = startPosition;
         left.y += 1;

@@ -103,8 +103,8 @@ public class City2017SelfAds : MonoBehaviour
 		}
 		else
 		{
-			// The texture takes the downloaded image's size before the pixels are loaded into it.
-			Texture2D tex = new Texture2D(www.texture.width, www.texture.height, TextureFormat.DXT1, false);
+			// LoadImageIntoTexture gives the texture the downloaded image's size and pixels.
+			Texture2D tex = new Texture2D(2, 2, TextureFormat.DXT1, false);
 			www.LoadImageIntoTexture(tex);
 			Rect rect = new Rect(0, 0, tex.width, tex.height);
 			bottomBannerSprite = Sprite.Create(tex, rect, new Vector2(0.5f, 0.5f), 100.0f);
@@ -125,7 +125,7 @@ public class City2017SelfAds : MonoBehaviour
 		}
 		else
 		{
-			Texture2D tex = new Texture2D(www.texture.width, www.texture.height, TextureFormat.DXT1, false);
+			Texture2D tex = new Texture2D(2, 2, TextureFormat.DXT1, false);
 			www.LoadImageIntoTexture(tex);
 			Rect rect = new Rect(0, 0, tex.width, tex.height);
 			cornerBannerSprite = Sprite.Create(tex, rect, new Vector2(0.5f, 0.5f), 100.0f);

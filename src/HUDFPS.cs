@@ -47,8 +47,8 @@ public class HUDFPS : MonoBehaviour
 		// Infinite loop executed every "frequency" secondes.
 		while( true )
 		{
-			// Update the FPS
-			float fps = accum/frames;
+			// Update the FPS (0 on the first pass, which runs in Start before any frame is counted)
+			float fps = frames > 0 ? accum/frames : 0;
 			ffps = fps;
 			sFPS = fps.ToString("f" + Mathf.Clamp( nbDecimal, 0, 10) ); 
 			
@@ -80,6 +80,7 @@ public class HUDFPS : MonoBehaviour
 	
  	void DoMyWindow (int windowID) {
 		GUI.Label(new Rect(15,0, startRect.width, startRect.height * 0.25f), sFPS + " FPS"  , style );
+		if(allowDrag) GUI.DragWindow(new Rect(0, 0, Screen.width, Screen.height));
 
  		if(pilot.play)
 		{

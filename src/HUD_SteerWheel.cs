@@ -91,7 +91,7 @@ public class HUD_SteerWheel : MonoBehaviour {
 			Touch touch = Input.GetTouch(i);
 			// Releasing happens before picking a new finger so a lifted finger frees the wheel in
 			// the same frame.
-			if(touch.phase == TouchPhase.Ended) {
+			if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
 				if(touch.fingerId == fingerId){
 					fingerId = -1;
 				}

@@ -7,6 +7,7 @@ public class InteractiveCheckpoint : MonoBehaviour {
 	public string[] nextTargetFuntcionName;
 	private int lastId;
 	private float sleepTime;
+	private bool isSleeping;
 	public bool isDebug;
 	
 	// Use this for initialization
@@ -23,7 +24,8 @@ public class InteractiveCheckpoint : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider other){
 		Debug.Log("OnTriggerEnter: " + other.gameObject.name);
-		if(other.gameObject.name == characterName){
+		// While a Sleep entry is pending, the rest of the list waits for it.
+		if(other.gameObject.name == characterName && !isSleeping){
 			SendMessages ();
 		}
 	}
@@ -56,6 +58,7 @@ public class InteractiveCheckpoint : MonoBehaviour {
 				}else if(functionName =="Sleep"){
 					// Resume point is set past this entry so the sleep does not repeat itself.
 					lastId = i+1;
+					isSleeping = true;
 					sleepTime = float.Parse(nextTargetFuntcionName[i].Split(',')[1]);
 					Debug.Log("sleepTime " + sleepTime);
 					StartCoroutine(Sleep());
@@ -64,14 +67,20 @@ public class InteractiveCheckpoint : MonoBehaviour {
 					// Passes the previous entry's object, so this action needs an entry before it.
 					nextTargetObject[i].SendMessage("SetInventoryPosition", nextTargetObject[i-1]);
 				}else if(functionName != string.Empty){
-					nextTargetObject[i].SendMessage(nextTargetFuntcionName[i]);
+					nextTargetObject[i].SendMessage(functionName);
 				}
 			}
 		}
 	}
 
+	// Deactivating stops the Sleep coroutine, so the character's next entry runs the rest.
+	void OnDisable(){
+		isSleeping = false;
+	}
+
 	IEnumerator Sleep() {
 		yield return new WaitForSeconds(sleepTime);
+		isSleeping = false;
 		SendMessages();
 	}
 	

@@ -149,7 +149,7 @@ public class AdsTests : SceneTest
         Assert.Same(icons[icon], ((Image)Get(bonus, "bonusExtraImage")).sprite);
         Assert.Equal(type, bonus.GetBonusType().ToString());
         Assert.True(Logged("Stats: CornerBonus - Ad - Available") && Logged("Stats: CornerBonus - Show - " + type));
-        Run(11f);
+        Run(13f);
         Assert.InRange(percent.fillAmount, 0.1f, 0.3f);
         Assert.True(back.enabled);
         Run(6f);

@@ -80,12 +80,14 @@ public class CarShopTests : SceneTest
         return go;
     }
 
-    // Root data: body, wheels; body data: door (in a holder), points, wheels, collider (two down), lights.
+    // Root data (a level down when not full): body, wheels; body data: door (in a holder), points,
+    // wheels, collider (two down), lights.
     static void Prefab(string name, float k)
     {
         bool full = k == 1f; // the second exhaust pipe and the trunk brake lights
         var root = new GameObject("Car_" + name);
-        GameObject b = Child("Body", root);
+        GameObject top = full ? root : Child("Car", root);
+        GameObject b = Child("Body", top);
         var data = b.AddComponent<City2017CarPrefab>();
         for (int i = 0; i < 5; i++)
             if (full || i != 1)
@@ -105,7 +107,7 @@ public class CarShopTests : SceneTest
                 if (full || !f.Name.StartsWith("trunkLightBrake"))
                     f.SetValue(group, Child(f.Name, l.gameObject));
         }
-        Set(root.AddComponent<City2017CarPrefab>(), "wheels", data.wheels, "body",
+        Set(top.AddComponent<City2017CarPrefab>(), "wheels", data.wheels, "body",
             new City2017CarPrefab.Body { body = b, position = Vector3.up * k, rotation = Vector3.up * 180, scale = Vector3.one * k });
         root.SetActive(false);
         Resources.Register("Car_" + name, root);
@@ -192,6 +194,9 @@ public class CarShopTests : SceneTest
         OpenShop(1f, "Sedan", 1000f); // exactly half is enough
         Assert.Equal("BUY - $500", ((Text)Get(shop, "buyButtonAdCaption")).text);
         Assert.True(Shown("buyButtonAd") && Shown("buyButtonMini") && !Shown("buyButton"));
+        bool again = true; // the player taps again as the ad starts: one purchase
+        City2017ADS.RewardedAdsStartShow += () => { if (again) { again = false; shop.HalfNormalPriceAdButtonPress(); } };
+        City2017ADS.RewardedAdComplete += () => { };
         shop.HalfNormalPriceAdButtonPress();
         Run(1f);
         Assert.True(City2017DataStore.GetWallet() == 0f && PlayerPrefs.GetString("Car_player_name") == "Sedan" && !shop.gameObject.activeSelf);
@@ -200,7 +205,6 @@ public class CarShopTests : SceneTest
         // The player leaves the ad early: the SDK's listener raises RewardedAdInComplete.
         City2017ADS.RewardedAdsStartShow += () => ((City2017ADS.adsDelegate)typeof(City2017ADS)
             .GetField("RewardedAdInComplete", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))();
-        City2017ADS.RewardedAdComplete += () => { };
         OpenShop(9000f, "Pickup", 15000f);
         shop.HalfNormalPriceAdButtonPress();
         Run(1f);

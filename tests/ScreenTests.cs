@@ -106,12 +106,14 @@ public class ScreenTests : OpeningTest
         }
     }
 
-    // Job 4: the limiter toggles its sprite and stats.
+    // Job 4: the limiter toggles its sprite and stats; the buttons come back after the wheel.
     [Fact]
     public void HudSpeedLimitToggles()
     {
         Begin();
+        scene.hud.Show(City2017UserSteeringType.Wheel);
         scene.hud.Show(City2017UserSteeringType.ACCELERATOR);
+        Assert.True(Obj(scene.hud, "leftButton").activeSelf && Obj(scene.hud, "rightButton").activeSelf && !scene.wheel.gameObject.activeSelf);
         var limit = (Image)Get(scene.hud, "speedLimit");
         Assert.Same(Get(scene.hud, "speedLimitOn"), limit.sprite);
         scene.hud.SpeedLimitClick();

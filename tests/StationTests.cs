@@ -87,7 +87,7 @@ public class StationTests : OpeningTest
     }
 
     // Job 8: the tank fills up and stops; a tap on the full tank only plays the end sound; ExitClick
-    // before pumping leaves without paying; with an ad the fuel is free.
+    // before pumping leaves without paying, the banner back in place; with an ad the fuel is free.
     [Theory]
     [InlineData(0.9f, false, 10, 50f, 50f)]
     [InlineData(0.9f, true, 10, 50f, 100f)]
@@ -97,11 +97,13 @@ public class StationTests : OpeningTest
         Begin(ad);
         City2017CarSettings.SetFuelPercent(start);
         City2017CarSettings.SetCarStatus(CarStatus.Pause);
+        Vector3 banner = Obj(scene.fuel, "bottomBanner").transform.position;
         scene.guiController.ShowFuel(false);
         if (units == 0)
         {
             scene.fuel.ExitClick();
             Assert.False(Obj(scene.fuel, "panel").activeSelf);
+            Assert.Equal(banner, Obj(scene.fuel, "bottomBanner").transform.position);
         }
         else
         {

@@ -311,6 +311,8 @@ public class WorldTests : SceneTest
         Assert.False(door.activeSelf);
         Assert.True(sign.activeSelf);
         Assert.Equal("wave", actor.GetComponent<Animator>().state);
+        checkpoint.SendMessage("OnTriggerEnter", Hit("Taxi")); // again during the sleep: the rest still waits
+        Assert.Equal("wave", actor.GetComponent<Animator>().state);
         Run(1.1f);
         Assert.Equal("run", actor.GetComponent<Animator>().state);
         Assert.True(hydrant.GetComponent<ParticleEmitter>().emit);

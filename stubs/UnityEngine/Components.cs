@@ -52,7 +52,7 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        public Mesh mesh;
+        public Mesh sharedMesh;
     }
 
     public class Material : Object

@@ -176,7 +176,7 @@ namespace UnityEngine
         public static GameObject CreatePrimitive(PrimitiveType type)
         {
             var go = new GameObject(type.ToString());
-            go.AddComponent<MeshFilter>().mesh = new Mesh { vertexCount = 24 };
+            go.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertexCount = 24 };
             go.AddComponent<MeshRenderer>();
             go.AddComponent<BoxCollider>();
             return go;

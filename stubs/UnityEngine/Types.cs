@@ -55,7 +55,8 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Ended
+        Ended,
+        Canceled
     }
 
     public enum TextAnchor
@@ -145,6 +146,10 @@ namespace UnityEngine
         }
 
         public static void DrawTexture(Rect position, Texture image)
+        {
+        }
+
+        public static void DragWindow(Rect position)
         {
         }
     }

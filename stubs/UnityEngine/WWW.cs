@@ -55,16 +55,6 @@ namespace UnityEngine
             get { return Encoding.UTF8.GetString(bytes); }
         }
 
-        public Texture2D texture
-        {
-            get
-            {
-                var tex = new Texture2D(2, 2);
-                LoadImageIntoTexture(tex);
-                return tex;
-            }
-        }
-
         // Sizes the texture from the PNG header (width and height are big-endian at 16 and 20).
         public void LoadImageIntoTexture(Texture2D tex)
         {

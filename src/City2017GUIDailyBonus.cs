@@ -248,7 +248,7 @@ public class City2017GUIDailyBonus : MonoBehaviour
 	public void Hide ()
 	{
 		// The play button stays up while it shrinks; a second press pays nothing more.
-		if (hidden)
+		if ( hidden )
 		{
 			return;
 		}

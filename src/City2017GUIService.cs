@@ -128,6 +128,12 @@ public class City2017GUIService : MonoBehaviour
     public void PayClick()
     {
         City2017SoundManager.PlayButtonSound1(); 
+        // A wallet short of the bill shows the no-money panel instead of repairing.
+        if (City2017DataStore.GetWallet() - price < 0f)
+        {
+            ShowPanel();
+            return;
+        }
         City2017AdManager.TickCounter();
         Pay(false);
     }

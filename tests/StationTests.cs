@@ -128,8 +128,10 @@ public class StationTests : OpeningTest
         Assert.Equal(CarStatus.Run, City2017CarSettings.GetCarStatus());
     }
 
-    // Job 9: the repair costs 5 a missing point, at least 50; paying, leaving or an ad.
+    // Job 9: the repair costs 5 a missing point, at least 50; paying, leaving or an ad; a wallet
+    // short of the bill gets the no-money panel and no repair.
     [Theory]
+    [InlineData(0.5f, "PayClick", false, 250f, 50f, 200f)]
     [InlineData(0.7f, "PayClick", false, 150f, 100f, 50f)]
     [InlineData(0.95f, "PayClick", false, 50f, 100f, 150f)]
     [InlineData(0.7f, "ExitClick", false, 150f, 70f, 200f)]
@@ -147,8 +149,11 @@ public class StationTests : OpeningTest
         scene.service.SendMessage(click);
         Assert.Equal(after, City2017CarSettings.GetCondition(), 3);
         Assert.Equal(wallet, City2017DataStore.GetWallet());
+        Assert.Equal(price > 200f, Obj(scene.service, "panel").activeSelf);
         Run(2.6f);
-        Assert.False(scene.service.gameObject.activeSelf);
+        Assert.Equal(price > 200f, scene.service.gameObject.activeSelf);
+        if (price > 200f)
+            return;
         Assert.Equal(CarStatus.Run, City2017CarSettings.GetCarStatus());
         Assert.True(((GameObject)Get(scene.gameCore, "phone3d")).activeSelf);
     }

@@ -169,12 +169,18 @@ public class City2017CarManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Assumes a preview was loaded; StartCarAnimation is cancelled before the pending rotations so
-	/// no new cycle queues more.
+	/// Stops a preview load and flare call still pending, so a shop closed before they ran shows no
+	/// preview later; StartCarAnimation is cancelled before the pending rotations so no new cycle
+	/// queues more.
 	/// </summary>
 	public void HideShop()
 	{
-		shopCar.SetActive(false);
+		StopAllCoroutines();
+		CancelInvoke("ShowCarLensFlares");
+		if(shopCar)
+		{
+			shopCar.SetActive(false);
+		}
 		shopCamera.SetActive(false);
 		gui3d.SetActive(true);
 		phoneGui.SetActive(true);

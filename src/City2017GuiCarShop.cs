@@ -313,7 +313,7 @@ public class City2017GuiCarShop : MonoBehaviour
 		{
 			City2017Stats.SendNewEvent("Screen - BuyCar - NormalPriceAdButtonPress");
 			City2017Stats.SendNewEvent("Screen - BuyCar - " + this.carName + " - NormalPriceAdButtonPress");
-			City2017AdManager.TickCounter();
+			// CloseScreen ticks the ad counter, the ad offer being shown beside this button.
 			City2017DataStore.SpendMoney(this.carPrice);
 			this.carManager.ChangeCar();
 			this.CloseScreen();

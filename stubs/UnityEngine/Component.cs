@@ -133,6 +133,11 @@ namespace UnityEngine
         {
             Player.StopCoroutines(this, routine);
         }
+
+        public void StopAllCoroutines()
+        {
+            Player.StopCoroutines(this, null);
+        }
     }
 
     public class YieldInstruction

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 20 to 23: the ads facade, the ad timing, the corner banner and the corner bonus.
+// The ads facade, the ad timing, the corner banner and the corner bonus.
 public class AdsTests : SceneTest
 {
     private GameObject hud;

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 15 to 19: the car shop, the home car and the home spot, on a scene and car prefabs made here.
+// The car shop, the home car and the home spot, on a scene and car prefabs made here.
 public class CarShopTests : SceneTest
 {
     // The body's points for the player car's parts: turbos, client points, fuel pistol.

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 1: the daily bonus, run from CheckBonus as the start does it, on prefs made for each day.
+// The daily bonus, run from CheckBonus as the start does it, on prefs made for each day.
 public class DailyBonusTests : SceneTest
 {
     private readonly OpeningScene scene;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 14: the HUD widgets, made and stepped as the scene would.
+// The HUD widgets, made and stepped as the scene would.
 public class HudWidgetTests : SceneTest
 {
     private static GameObject[] Objects(int count, Transform parent)

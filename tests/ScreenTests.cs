@@ -40,7 +40,7 @@ public abstract class OpeningTest : SceneTest
 
 public class ScreenTests : OpeningTest
 {
-    // Job 2: the start screen offers the bonus only with an ad; a second StartGame press is ignored.
+    // The start screen offers the bonus only with an ad; a second StartGame press is ignored.
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
@@ -69,7 +69,7 @@ public class ScreenTests : OpeningTest
         Assert.True(scene.steeringSelect.gameObject.activeSelf);
     }
 
-    // Jobs 3 and 4: the choice is stored and the HUD opens with it; the wheel is used by HUD_SteerWheel.
+    // The choice is stored and the HUD opens with it; the wheel is used by HUD_SteerWheel.
     [Theory]
     [InlineData(City2017UserSteeringType.Wheel, 0)]
     [InlineData(City2017UserSteeringType.ACCELERATOR, 1)]
@@ -106,7 +106,7 @@ public class ScreenTests : OpeningTest
         }
     }
 
-    // Job 4: the limiter toggles its sprite and stats; the buttons come back after the wheel.
+    // The limiter toggles its sprite and stats; the buttons come back after the wheel.
     [Fact]
     public void HudSpeedLimitToggles()
     {
@@ -126,7 +126,7 @@ public class ScreenTests : OpeningTest
         Assert.Equal(2, Count("Stats: HUD - SpeedLimit - On"));
     }
 
-    // Job 5: the ticket shows after 1 s, ignores a second one while it shows and frees itself.
+    // The ticket shows after 1 s, ignores a second one while it shows and frees itself.
     [Fact]
     public void TicketShowsOneAtATimeAndFreesItself()
     {
@@ -155,7 +155,7 @@ public class ScreenTests : OpeningTest
         Assert.Equal("-$200", Label(scene.ticket, "priceText"));
     }
 
-    // Job 6: text and icon per fail type; the canvas turns off about 4.25 s later.
+    // Text and icon per fail type; the canvas turns off about 4.25 s later.
     [Theory]
     [InlineData(City2017FailType.Damaged, "CAR DEMAGED", "damagedIcon")]
     [InlineData(City2017FailType.Gas, "OUT OF GAS", "gasIcon")]
@@ -175,7 +175,7 @@ public class ScreenTests : OpeningTest
         Assert.False(canvas.enabled);
     }
 
-    // Job 12: the pause screen with the wallet and banner, its banner link, Hide.
+    // The pause screen with the wallet and banner, its banner link, Hide.
     [Fact]
     public void PauseShowsTheWalletAndBannerAndHides()
     {
@@ -193,7 +193,7 @@ public class ScreenTests : OpeningTest
         Assert.False(scene.pause.gameObject.activeSelf);
     }
 
-    // Job 13: the money control adds, spends and resets the wallet; its buttons toggle.
+    // The money control adds, spends and resets the wallet; its buttons toggle.
     [Fact]
     public void MoneyControlChangesTheWalletAndTogglesItsButtons()
     {

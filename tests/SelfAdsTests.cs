@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 24: the self-promo banners, downloaded from the self-ads server at Start.
+// The self-promo banners, downloaded from the self-ads server at Start.
 public class SelfAdsTests : SceneTest
 {
     [Fact]

@@ -21,7 +21,7 @@ public class StationTests : OpeningTest
         return shown;
     }
 
-    // Jobs 7 and 11: keypad 1 to 4, ShowService, StartFare and HideSummary.
+    // Keypad 1 to 4, ShowService, StartFare and HideSummary.
     [Fact]
     public void KeypadAndControllerOpenTheirScreens()
     {
@@ -60,7 +60,7 @@ public class StationTests : OpeningTest
         Assert.True(scene.service.gameObject.activeSelf);
     }
 
-    // Job 8: pumping bills whole units at 5 each; PayClick shows the bill, ClickPay takes it.
+    // Pumping bills whole units at 5 each; PayClick shows the bill, ClickPay takes it.
     [Fact]
     public void FuelPumpsUntilStoppedThenPays()
     {
@@ -86,7 +86,7 @@ public class StationTests : OpeningTest
         Assert.False(scene.fuel.gameObject.activeSelf);
     }
 
-    // Job 8: the tank fills up and stops; a tap on the full tank only plays the end sound; ExitClick
+    // The tank fills up and stops; a tap on the full tank only plays the end sound; ExitClick
     // before pumping leaves without paying, the banner back in place; with an ad the fuel is free.
     [Theory]
     [InlineData(0.9f, false, 10, 50f, 50f)]
@@ -128,7 +128,7 @@ public class StationTests : OpeningTest
         Assert.Equal(CarStatus.Run, City2017CarSettings.GetCarStatus());
     }
 
-    // Job 9: the repair costs 5 a missing point, at least 50; paying, leaving or an ad; a wallet
+    // The repair costs 5 a missing point, at least 50; paying, leaving or an ad; a wallet
     // short of the bill gets the no-money panel and no repair.
     [Theory]
     [InlineData(0.5f, "PayClick", false, 250f, 50f, 200f)]
@@ -158,7 +158,7 @@ public class StationTests : OpeningTest
         Assert.True(((GameObject)Get(scene.gameCore, "phone3d")).activeSelf);
     }
 
-    // Job 10: the counters count up; NormalClick pays the total, ExtraClick with an ad the total
+    // The counters count up; NormalClick pays the total, ExtraClick with an ad the total
     // times the multiplier; both end the ride.
     [Theory]
     [InlineData(false, 410f)]

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 25 to 33: the world's pedestrians, traffic, respawn, trash, water and scene scripts, run
+// The world's pedestrians, traffic, respawn, trash, water and scene scripts, run
 // from their Start, frames, trigger messages and public calls.
 public class WorldTests : SceneTest
 {

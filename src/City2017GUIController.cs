@@ -37,7 +37,7 @@ public class City2017GUIController : MonoBehaviour
 	{
 		if (delay)
 		{
-			base.StartCoroutine("ShowSummaryDelay");
+			StartCoroutine("ShowSummaryDelay");
 		}
 		else
 		{
@@ -69,7 +69,7 @@ public class City2017GUIController : MonoBehaviour
 	{
 		if (delay)
 		{
-			base.StartCoroutine("ShowFuelDelay");
+			StartCoroutine("ShowFuelDelay");
 		}
 		else
 		{
@@ -100,7 +100,7 @@ public class City2017GUIController : MonoBehaviour
 
 	public void ShowAssistance()
 	{
-		UnityEngine.Debug.Log("ShowAssistance");
+		Debug.Log("ShowAssistance");
 		this.assistanceCanvas.SetActive(true);
 		// The assistance screen is always shown with an amount of 1000.
 		this.assistanceCanvas.GetComponent<City2017GUIAssistance>().Show(1000f);
@@ -117,7 +117,7 @@ public class City2017GUIController : MonoBehaviour
 		{
 			// The service screen uses Invoke by name with a 2 s wait, unlike the coroutine used by
 			// the others.
-			base.Invoke("ShowServiceDelay", 2f);
+			Invoke("ShowServiceDelay", 2f);
 		}
 		else
 		{

@@ -20,7 +20,7 @@ public class City2017GUIDailyBonus : MonoBehaviour
 	/// </summary>
 	private int testDay = 11;
 
-	[SerializeField] private UnityEngine.UI.Image backImage;
+	[SerializeField] private Image backImage;
 
 	[SerializeField] private GameObject playButton;
 	[SerializeField] private GameObject walletLabel;

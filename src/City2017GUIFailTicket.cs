@@ -10,8 +10,8 @@ using DG.Tweening;
 /// </summary>
 public class City2017GUIFailTicket : MonoBehaviour
 {
-	[SerializeField] private UnityEngine.UI.Image bonusBackImage;
-	[SerializeField] private UnityEngine.UI.Image bonusButtonImage;
+	[SerializeField] private Image bonusBackImage;
+	[SerializeField] private Image bonusButtonImage;
 	[SerializeField] private Sprite damagedIcon;
 	[SerializeField] private Sprite gasIcon;
 	[SerializeField] private Sprite timeIcon;

@@ -223,7 +223,7 @@ public class City2017GUIService : MonoBehaviour
         backImage.CrossFadeAlpha(1f, 0.5f, false);
         leftPanel.transform.DOScale(new Vector3(0.25f, 0.25f, 1f), 0.5f).SetDelay(0.5f).SetEase(Ease.OutBack);
 
-        centerPanel.GetComponent<global::GUIMove>().SetData(new Vector2(centerPanel.transform.position.x, Screen.currentResolution.height + 20f), new Vector2(centerPanel.transform.position.x, yPosition), 0.5f, 0.5f, true);
+        centerPanel.GetComponent<GUIMove>().SetData(new Vector2(centerPanel.transform.position.x, Screen.currentResolution.height + 20f), new Vector2(centerPanel.transform.position.x, yPosition), 0.5f, 0.5f, true);
 
         payButtonLine.transform.DOScale(new Vector3(1f, 1f, 1f), 0.5f).SetDelay(1f).SetEase(Ease.OutBack);
         playAdButtonLine.transform.DOScale(new Vector3(1f, 1f, 1f), 0.5f).SetDelay(1.5f).SetEase(Ease.OutBack);
@@ -249,7 +249,7 @@ public class City2017GUIService : MonoBehaviour
         yield return new WaitForSeconds(waitTime);
 
         rightPanel.SetActive(true);
-        rightPanel.GetComponent<global::GUIMove>().SetData(new Vector2(rightPanel.transform.position.x, Screen.currentResolution.height + 20f), new Vector2(rightPanel.transform.position.x, yPosition), 0.5f, 0f, true);
+        rightPanel.GetComponent<GUIMove>().SetData(new Vector2(rightPanel.transform.position.x, Screen.currentResolution.height + 20f), new Vector2(rightPanel.transform.position.x, yPosition), 0.5f, 0f, true);
     }
 
     void ShowBonus()
@@ -259,7 +259,7 @@ public class City2017GUIService : MonoBehaviour
 
     void HideBonus()
     {
-        rightPanel.GetComponent<global::GUIMove>().SetData(new Vector2(rightPanel.transform.position.x, rightPanel.transform.position.y), new Vector2(rightPanel.transform.position.x, Screen.currentResolution.height + 20f), 0.5f, 0f, true);
+        rightPanel.GetComponent<GUIMove>().SetData(new Vector2(rightPanel.transform.position.x, rightPanel.transform.position.y), new Vector2(rightPanel.transform.position.x, Screen.currentResolution.height + 20f), 0.5f, 0f, true);
     }
 
     public void Hide()

@@ -23,7 +23,7 @@ public class City2017GuiCarShop : MonoBehaviour
 	}
 
 	[SerializeField]
-	private City2017GuiCarShop.CarShopScreens screens;
+	private CarShopScreens screens;
 
 	[SerializeField]
 	private City2017CarManager carManager;
@@ -93,7 +93,7 @@ public class City2017GuiCarShop : MonoBehaviour
 		// the same colour at alpha 1.
 		this.captionLabel.GetComponent<Text>().color = new Color(0.9843137f, 0.88235295f, 0.5019608f, 0f);
 		// Stays hidden until Show activates it.
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -102,7 +102,7 @@ public class City2017GuiCarShop : MonoBehaviour
 	/// </summary>
 	public void Show(float price, string carCodeName, float speed, float fuel, float condition)
 	{
-		UnityEngine.Debug.Log("Show pay screen price: " + price);
+		Debug.Log("Show pay screen price: " + price);
 		City2017Stats.SendNewEvent("Screen - BuyCar - Show");
 		City2017Stats.SendNewEvent("Screen - BuyCar - Show - " + carCodeName);
 		City2017Stats.SendNewCustomEvent("Screen - BuyCar - Show - Wallet", "Wallet", City2017DataStore.GetWallet());
@@ -156,7 +156,7 @@ public class City2017GuiCarShop : MonoBehaviour
 			City2017Stats.SendNewEvent("Screen - BuyCar - Show - " + carCodeName + " - AdsIsNoAvailable");
 			this.ShowNormalButtons();
 		}
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 	}
 
 	private void ShowNormalButtons()
@@ -164,7 +164,7 @@ public class City2017GuiCarShop : MonoBehaviour
 		this.buyButtonCaption.text = "BUY - $" + this.carPrice.ToString("#,###0");
 		// Invoke looks the method up by its name string, so renaming ShowButtons silently stops
 		// the button from ever appearing.
-		base.Invoke("ShowButtons", 1.6f);
+		Invoke("ShowButtons", 1.6f);
 	}
 
 	private void ShowAdButtons()
@@ -172,7 +172,7 @@ public class City2017GuiCarShop : MonoBehaviour
 		this.buyButtonCaption.text = "BUY - $" + this.carPrice.ToString("#,###0");
 		this.buyButtonMiniCaption.text = "BUY - $" + this.carPrice.ToString("#,###0");
 		this.buyButtonAdCaption.text = "BUY - $" + this.carHalfPrice.ToString("#,###0");
-		base.Invoke("ShowButtonsAd", 1.6f);
+		Invoke("ShowButtonsAd", 1.6f);
 	}
 
 	/// <summary>
@@ -197,7 +197,7 @@ public class City2017GuiCarShop : MonoBehaviour
 		this.carRigidbody.isKinematic = false;
 		// Resets the caption to transparent so the next Show can fade it in again.
 		this.captionLabel.GetComponent<Text>().color = new Color(0.9843137f, 0.88235295f, 0.5019608f, 0f);
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 		this.carManager.HideShop();
 		City2017SoundManager.UnmuteCity();
 		City2017CarSettings.SetCarStatus(CarStatus.Run);
@@ -216,10 +216,10 @@ public class City2017GuiCarShop : MonoBehaviour
 	{
 		this.captionLabel.GetComponent<Text>().DOColor(new Color(0.9843137f, 0.88235295f, 0.5019608f, 1f), 0.5f).SetDelay(0.5f);
 		this.HideLoader();
-		base.Invoke("ShowSpeedBar", 0.5f);
-		base.Invoke("ShowFuelBar", 0.8f);
-		base.Invoke("ShowHealtBar", 1.1f);
-		base.Invoke("ShowCloseButton", 2.2f);
+		Invoke("ShowSpeedBar", 0.5f);
+		Invoke("ShowFuelBar", 0.8f);
+		Invoke("ShowHealtBar", 1.1f);
+		Invoke("ShowCloseButton", 2.2f);
 	}
 
 	private void ShowSpeedBar()
@@ -333,7 +333,7 @@ public class City2017GuiCarShop : MonoBehaviour
 	{
 		City2017Stats.SendNewEvent("Screen - BuyCar - ShowHalfPriceAds");
 		City2017Stats.SendNewEvent("Screen - BuyCar - " + this.carName + " - ShowHalfPriceAds");
-		UnityEngine.Debug.Log("ShowBonusAds");
+		Debug.Log("ShowBonusAds");
 		if (City2017ADS.AdsRewardedIsAvailable())
 		{
 			City2017Stats.SendNewEvent("Screen - BuyCar - ShowHalfPriceAds - AdsRewardedIsAvailable");
@@ -341,12 +341,12 @@ public class City2017GuiCarShop : MonoBehaviour
 			// These handlers are removed in both RewardedAdComplete and RewardedAdInComplete. Each
 			// call removes any set still pending before adding its own, so a second press while
 			// one is pending runs the purchase once.
-			City2017ADS.RewardedAdsStartShow -= new City2017ADS.adsDelegate(this.RewardedAdsStartShow);
-			City2017ADS.RewardedAdComplete -= new City2017ADS.adsDelegate(this.RewardedAdComplete);
-			City2017ADS.RewardedAdInComplete -= new City2017ADS.adsDelegate(this.RewardedAdInComplete);
-			City2017ADS.RewardedAdsStartShow += new City2017ADS.adsDelegate(this.RewardedAdsStartShow);
-			City2017ADS.RewardedAdComplete += new City2017ADS.adsDelegate(this.RewardedAdComplete);
-			City2017ADS.RewardedAdInComplete += new City2017ADS.adsDelegate(this.RewardedAdInComplete);
+			City2017ADS.RewardedAdsStartShow -= this.RewardedAdsStartShow;
+			City2017ADS.RewardedAdComplete -= this.RewardedAdComplete;
+			City2017ADS.RewardedAdInComplete -= this.RewardedAdInComplete;
+			City2017ADS.RewardedAdsStartShow += this.RewardedAdsStartShow;
+			City2017ADS.RewardedAdComplete += this.RewardedAdComplete;
+			City2017ADS.RewardedAdInComplete += this.RewardedAdInComplete;
 			City2017ADS.ShowFullScreenRewardedAd("Screen - BuyCar");
 		}
 		else if (City2017ADS.AdsIsAvailable())
@@ -367,19 +367,19 @@ public class City2017GuiCarShop : MonoBehaviour
 
 	private void RewardedAdsStartShow()
 	{
-		UnityEngine.Debug.Log("RewardedAdsStartShow");
+		Debug.Log("RewardedAdsStartShow");
 		City2017Stats.SendNewEvent("Screen - BuyCar - RewardedAdsStartShow");
 		City2017Stats.SendNewEvent("Screen - BuyCar - " + this.carName + " - RewardedAdsStartShow");
 	}
 
 	private void RewardedAdComplete()
 	{
-		UnityEngine.Debug.Log("RewardedAdComplete");
+		Debug.Log("RewardedAdComplete");
 		City2017Stats.SendNewEvent("Screen - BuyCar - RewardedAdComplete");
 		City2017Stats.SendNewEvent("Screen - BuyCar - " + this.carName + " - RewardedAdComplete");
-		City2017ADS.RewardedAdsStartShow -= new City2017ADS.adsDelegate(this.RewardedAdsStartShow);
-		City2017ADS.RewardedAdComplete -= new City2017ADS.adsDelegate(this.RewardedAdComplete);
-		City2017ADS.RewardedAdInComplete -= new City2017ADS.adsDelegate(this.RewardedAdInComplete);
+		City2017ADS.RewardedAdsStartShow -= this.RewardedAdsStartShow;
+		City2017ADS.RewardedAdComplete -= this.RewardedAdComplete;
+		City2017ADS.RewardedAdInComplete -= this.RewardedAdInComplete;
 		// The half price is charged only after the rewarded ad finished.
 		City2017DataStore.SpendMoney(this.carHalfPrice);
 		this.carManager.ChangeCar();
@@ -388,31 +388,31 @@ public class City2017GuiCarShop : MonoBehaviour
 
 	private void RewardedAdInComplete()
 	{
-		UnityEngine.Debug.Log("RewardedAdInComplete");
+		Debug.Log("RewardedAdInComplete");
 		City2017Stats.SendNewEvent("Screen - BuyCar - RewardedAdInComplete");
 		City2017Stats.SendNewEvent("Screen - BuyCar - " + this.carName + " - RewardedAdInComplete");
-		City2017ADS.RewardedAdsStartShow -= new City2017ADS.adsDelegate(this.RewardedAdsStartShow);
-		City2017ADS.RewardedAdComplete -= new City2017ADS.adsDelegate(this.RewardedAdComplete);
-		City2017ADS.RewardedAdInComplete -= new City2017ADS.adsDelegate(this.RewardedAdInComplete);
+		City2017ADS.RewardedAdsStartShow -= this.RewardedAdsStartShow;
+		City2017ADS.RewardedAdComplete -= this.RewardedAdComplete;
+		City2017ADS.RewardedAdInComplete -= this.RewardedAdInComplete;
 		// After an unfinished ad, the offer is withdrawn and only the full-price button returns.
 		this.buyButton.SetActive(false);
 		this.buyButtonMini.SetActive(false);
 		this.buyButtonAd.SetActive(false);
-		base.Invoke("ShowButtons", 0.2f);
+		Invoke("ShowButtons", 0.2f);
 	}
 
 	private void ShowNoMoney(bool showAd)
 	{
 		// Removed again in NoMoneyClosed, so every Show of the no-money screen must be followed by
 		// its hide event.
-		this.screens.noMoneyScreen.noMoneyScreenHide += new City2017GuiCarNoMoney.noMoneyDelegate(this.NoMoneyClosed);
+		this.screens.noMoneyScreen.noMoneyScreenHide += this.NoMoneyClosed;
 		this.screens.noMoneyScreen.Show(showAd, this.carName);
 	}
 
 	private void NoMoneyClosed()
 	{
-		UnityEngine.Debug.Log("NoMoneyClosed");
-		this.screens.noMoneyScreen.noMoneyScreenHide -= new City2017GuiCarNoMoney.noMoneyDelegate(this.NoMoneyClosed);
+		Debug.Log("NoMoneyClosed");
+		this.screens.noMoneyScreen.noMoneyScreenHide -= this.NoMoneyClosed;
 		// Refreshes the wallet text when the no-money screen closes.
 		this.walletLabel.GetComponent<Text>().text = "$ " + City2017DataStore.GetWallet().ToString("#,###0");
 	}

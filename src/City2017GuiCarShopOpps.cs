@@ -9,7 +9,7 @@ public class City2017GuiCarShopOpps : MonoBehaviour
 {
 	public delegate void noMoneyOppsDelegate();
 
-	public event City2017GuiCarShopOpps.noMoneyOppsDelegate oppsScreenHide;
+	public event noMoneyOppsDelegate oppsScreenHide;
 
 	[SerializeField]
 	private GameObject backImage;
@@ -22,18 +22,18 @@ public class City2017GuiCarShopOpps : MonoBehaviour
 
 	private void Start()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	public void Show()
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 	}
 
 	public void Close()
 	{
 		// Raises the event directly, so a subscriber must be attached before Close is called.
 		this.oppsScreenHide();
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 }

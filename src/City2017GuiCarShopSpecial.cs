@@ -9,7 +9,7 @@ public class City2017GuiCarShopSpecial : MonoBehaviour
 {
 	public delegate void specialDelegate();
 
-	public event City2017GuiCarShopSpecial.specialDelegate specialScreenHide;
+	public event specialDelegate specialScreenHide;
 
 	[SerializeField]
 	private GameObject priceLabel;
@@ -25,7 +25,7 @@ public class City2017GuiCarShopSpecial : MonoBehaviour
 
 	private void Start()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -36,10 +36,10 @@ public class City2017GuiCarShopSpecial : MonoBehaviour
 		this.carCodeName = carName;
 		City2017Stats.SendNewEvent("Screen - CarShopSpecial - Show");
 		City2017Stats.SendNewEvent("Screen - CarShopSpecial - Show - " + this.carCodeName);
-		UnityEngine.Debug.Log("City2017GuiCarShopSpecial show");
+		Debug.Log("City2017GuiCarShopSpecial show");
 		this.specialPrice = price;
 		this.priceLabel.GetComponent<Text>().text = "GET $" + this.specialPrice.ToString("#,###0");
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		this.fallingCoins.Play();
 	}
 
@@ -50,10 +50,10 @@ public class City2017GuiCarShopSpecial : MonoBehaviour
 	{
 		City2017Stats.SendNewEvent("Screen - CarShopSpecial - Close");
 		City2017Stats.SendNewEvent("Screen - CarShopSpecial - Close - " + this.carCodeName);
-		UnityEngine.Debug.Log("City2017GuiCarShopSpecial Close");
+		Debug.Log("City2017GuiCarShopSpecial Close");
 		City2017AdManager.TickCounter();
 		this.specialScreenHide();
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -62,14 +62,14 @@ public class City2017GuiCarShopSpecial : MonoBehaviour
 	/// </summary>
 	public void ShowAd()
 	{
-		UnityEngine.Debug.Log("City2017GuiCarShopSpecial ShowAd");
+		Debug.Log("City2017GuiCarShopSpecial ShowAd");
 		if (City2017ADS.AdsRewardedIsAvailable())
 		{
 			City2017Stats.SendNewEvent("Screen - CarShopSpecial - AdsRewardedIsAvailable");
 			City2017Stats.SendNewEvent("Screen - CarShopSpecial - AdsRewardedIsAvailable - " + this.carCodeName);
-			City2017ADS.RewardedAdsStartShow += new City2017ADS.adsDelegate(this.RewardedAdsStartShow);
-			City2017ADS.RewardedAdComplete += new City2017ADS.adsDelegate(this.RewardedAdComplete);
-			City2017ADS.RewardedAdInComplete += new City2017ADS.adsDelegate(this.RewardedAdInComplete);
+			City2017ADS.RewardedAdsStartShow += this.RewardedAdsStartShow;
+			City2017ADS.RewardedAdComplete += this.RewardedAdComplete;
+			City2017ADS.RewardedAdInComplete += this.RewardedAdInComplete;
 			City2017ADS.ShowFullScreenRewardedAd("Screen - CarShopSpecial");
 		}
 		else if (City2017ADS.AdsIsAvailable())
@@ -79,7 +79,7 @@ public class City2017GuiCarShopSpecial : MonoBehaviour
 			City2017ADS.ShowFullScreenAd("Screen - CarShopSpecial");
 			City2017DataStore.AddMoney(this.specialPrice);
 			this.specialScreenHide();
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 		else
 		{
@@ -90,24 +90,24 @@ public class City2017GuiCarShopSpecial : MonoBehaviour
 
 	private void RewardedAdsStartShow()
 	{
-		UnityEngine.Debug.Log("RewardedAdsStartShow");
+		Debug.Log("RewardedAdsStartShow");
 		City2017Stats.SendNewEvent("Screen - CarShopSpecial - RewardedAdsStartShow");
 		City2017Stats.SendNewEvent("Screen - CarShopSpecial - RewardedAdsStartShow - " + this.carCodeName);
 	}
 
 	private void RewardedAdComplete()
 	{
-		UnityEngine.Debug.Log("RewardedAdComplete");
+		Debug.Log("RewardedAdComplete");
 		City2017Stats.SendNewEvent("Screen - CarShopSpecial - RewardedAdComplete");
 		City2017Stats.SendNewEvent("Screen - CarShopSpecial - RewardedAdComplete - " + this.carCodeName);
 		// Money is added before unsubscribing and closing, so the reward is kept even if a hide
 		// handler fails.
 		City2017DataStore.AddMoney(this.specialPrice);
-		City2017ADS.RewardedAdsStartShow -= new City2017ADS.adsDelegate(this.RewardedAdsStartShow);
-		City2017ADS.RewardedAdComplete -= new City2017ADS.adsDelegate(this.RewardedAdComplete);
-		City2017ADS.RewardedAdInComplete -= new City2017ADS.adsDelegate(this.RewardedAdInComplete);
+		City2017ADS.RewardedAdsStartShow -= this.RewardedAdsStartShow;
+		City2017ADS.RewardedAdComplete -= this.RewardedAdComplete;
+		City2017ADS.RewardedAdInComplete -= this.RewardedAdInComplete;
 		this.specialScreenHide();
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -117,11 +117,11 @@ public class City2017GuiCarShopSpecial : MonoBehaviour
 	{
 		City2017Stats.SendNewEvent("Screen - CarShopSpecial - RewardedAdInComplete");
 		City2017Stats.SendNewEvent("Screen - CarShopSpecial - RewardedAdInComplete - " + this.carCodeName);
-		UnityEngine.Debug.Log("RewardedAdInComplete");
-		City2017ADS.RewardedAdsStartShow -= new City2017ADS.adsDelegate(this.RewardedAdsStartShow);
-		City2017ADS.RewardedAdComplete -= new City2017ADS.adsDelegate(this.RewardedAdComplete);
-		City2017ADS.RewardedAdInComplete -= new City2017ADS.adsDelegate(this.RewardedAdInComplete);
+		Debug.Log("RewardedAdInComplete");
+		City2017ADS.RewardedAdsStartShow -= this.RewardedAdsStartShow;
+		City2017ADS.RewardedAdComplete -= this.RewardedAdComplete;
+		City2017ADS.RewardedAdInComplete -= this.RewardedAdInComplete;
 		this.specialScreenHide();
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 }

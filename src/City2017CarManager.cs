@@ -227,7 +227,7 @@ public class City2017CarManager : MonoBehaviour
 		// slot ends up holding only the new car's object.
 		Destroy(playerCarBodyMesh);
 
-		playerCarBodyMesh = GameObject.Instantiate(carPrefab.body.body,playerCarBody.transform) as GameObject;
+		playerCarBodyMesh = GameObject.Instantiate(carPrefab.body.body,playerCarBody.transform);
 		
 		playerCarBodyMesh.transform.localPosition = carPrefab.body.position;
 		

@@ -55,7 +55,7 @@ public class NPCStreet : MonoBehaviour
             // Spawn i sits at path index i * pathDetail * 10. With spawnCount computed as above,
             // the last index stays inside the array.
             int point = (int)(i * (pathDetail * 10));
-            GameObject spawn = Instantiate(spawnPrefab) as GameObject;
+            GameObject spawn = Instantiate(spawnPrefab);
             spawn.name = "Spawn point " + (i + 1);
 
             //set references and control ids

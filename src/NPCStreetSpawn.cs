@@ -52,7 +52,7 @@ public class NPCStreetSpawn : MonoBehaviour
         street.AddNPC();
         childCount++;
 
-        npCar = Instantiate(npCarPrefab) as GameObject;
+        npCar = Instantiate(npCarPrefab);
 
         npCar.transform.parent = this.transform;
         npCar.transform.position = this.transform.position;

@@ -83,9 +83,9 @@ namespace UnityEngine
             return Clone(original, null);
         }
 
-        public static Object Instantiate(Object original, Transform parent)
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return Clone(original, parent);
+            return (T)Clone(original, parent);
         }
 
         public static T Instantiate<T>(T original) where T : Object

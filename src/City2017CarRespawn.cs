@@ -69,11 +69,11 @@ public class City2017CarRespawn : MonoBehaviour
 		
 		// Temporary cube used only to turn a lane offset in detector space into world coordinates;
 		// its collider is removed so it cannot hit the car.
-		GameObject _gameObject = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		GameObject laneMarker = GameObject.CreatePrimitive(PrimitiveType.Cube);
 		
-		Destroy(_gameObject.GetComponent<BoxCollider>());
+		Destroy(laneMarker.GetComponent<BoxCollider>());
 		
-		_gameObject.transform.parent = detector.transform;
+		laneMarker.transform.parent = detector.transform;
 		
 		car.GetComponent<Rigidbody>().velocity = Vector3.zero;
 		
@@ -85,20 +85,20 @@ public class City2017CarRespawn : MonoBehaviour
 		// lift.
 		if(isFourLine)
 		{
-			_gameObject.transform.localPosition = new Vector3(3.75f,0.25f,0);
+			laneMarker.transform.localPosition = new Vector3(3.75f,0.25f,0);
 		}
 		else
 		{
-			_gameObject.transform.localPosition = new Vector3(-1.15f,0.25f,0);
+			laneMarker.transform.localPosition = new Vector3(-1.15f,0.25f,0);
 		}
 
-		_gameObject.transform.localEulerAngles = new Vector3(0,0,0);
+		laneMarker.transform.localEulerAngles = new Vector3(0,0,0);
 
-		car.transform.position = _gameObject.transform.position;
+		car.transform.position = laneMarker.transform.position;
 		
-		car.transform.eulerAngles = _gameObject.transform.eulerAngles;
+		car.transform.eulerAngles = laneMarker.transform.eulerAngles;
 
-		Destroy(_gameObject);
+		Destroy(laneMarker);
 
 		City2017CameraMenager.RespawnUpdate();
 

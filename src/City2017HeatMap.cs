@@ -54,22 +54,21 @@ public class HeatMap : MonoBehaviour
 	{
 		for (int countX = 0; countX < xCount; countX++)
 		{
-			for (int countY = 0; countY < zCount; countY++)
+			for (int countZ = 0; countZ < zCount; countZ++)
 			{
-				GameObject temp;
-				temp = GameObject.CreatePrimitive(PrimitiveType.Cube);
-				HeatCounter script = temp.AddComponent<HeatCounter>();
-				temp.transform.parent = transform;
+				GameObject cell = GameObject.CreatePrimitive(PrimitiveType.Cube);
+				HeatCounter script = cell.AddComponent<HeatCounter>();
+				cell.transform.parent = transform;
 				// Cell centres are offset by half a cell: resolution 10 gives 5, 15, 25.
-				temp.transform.localPosition = new Vector3(countX * resolution + resolution/2, 0, countY * resolution + resolution / 2);
-				temp.transform.localScale = new Vector3(resolution, resolution, resolution);
+				cell.transform.localPosition = new Vector3(countX * resolution + resolution/2, 0, countZ * resolution + resolution / 2);
+				cell.transform.localScale = new Vector3(resolution, resolution, resolution);
 
-				int count = GetObjectCount(new Rect(temp.transform.position.x - resolution / 2, temp.transform.position.z - resolution / 2, resolution, resolution));
+				int count = GetObjectCount(new Rect(cell.transform.position.x - resolution / 2, cell.transform.position.z - resolution / 2, resolution, resolution));
 				script.objectCount = count;
 				if (count == 0)
 				{
 					// Cells with no geometry are removed.
-					DestroyImmediate(temp);
+					DestroyImmediate(cell);
 				}
 				else
 				{
@@ -81,7 +80,7 @@ public class HeatMap : MonoBehaviour
 						id = 4;
 					}
 					Material mat = materials[id];
-					temp.GetComponent<Renderer>().material = mat;
+					cell.GetComponent<Renderer>().material = mat;
 				}
 			}
 		}

@@ -33,8 +33,7 @@ public class City2017HUDDigitDisplay : MonoBehaviour {
     private int digit(int val, int digit) {
         
         float result = val / Mathf.Pow(10, digit - 1);
-        int result2 = (int)result;
 
-        return result2 % 10;
+        return (int)result % 10;
     }
 }

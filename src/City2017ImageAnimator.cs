@@ -8,7 +8,7 @@ public class City2017ImageAnimator : MonoBehaviour {
     [SerializeField]
     private float speed = 0.1f;
 
-    private int idp;
+    private int index;
 
     private int count;
 
@@ -24,13 +24,13 @@ public class City2017ImageAnimator : MonoBehaviour {
     /// </summary>
     private void NextImage() {
 
-        images[idp].SetActive(false);
+        images[index].SetActive(false);
 
-        idp++;
-        if (idp >= count) {
-            idp = 0;
+        index++;
+        if (index >= count) {
+            index = 0;
         }
         
-        images[idp].SetActive(true);
+        images[index].SetActive(true);
     }
 }

@@ -12,9 +12,7 @@ public class City2017TurtleDetector : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		float maxLength = 100f;
-		Vector3 down = Vector3.up;
-		Ray ray = new Ray(transform.position, down);
-		ray  = new Ray(transform.position, transform.forward);
+		Ray ray = new Ray(transform.position, transform.forward);
 		RaycastHit hit;
 	}
 }

@@ -64,10 +64,9 @@ public class GUIMove : MonoBehaviour
 		}
 		// Time must be above zero; selector runs 0 to 1.
 		float selector = totalTime / time;
-		Vector3 newPos;
-		newPos = new Vector3();
+		Vector3 newPos = new Vector3();
 		// Each axis is eased separately. d is 1 because selector is already normalized.
-		newPos.x = start.x + EaseOutBack(selector, 0, (target.x - start.x), 1); ;
+		newPos.x = start.x + EaseOutBack(selector, 0, (target.x - start.x), 1);
 		newPos.y = start.y + EaseOutBack(selector, 0, (target.y - start.y), 1);
 		transform.position = newPos;
 	}

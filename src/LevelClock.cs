@@ -18,9 +18,9 @@ public class LevelClock : MonoBehaviour {
 	void Update () {
 		if(pause)return;
 		if(GameSettings.TIME_TRIAL)
-			time -= 1 * Time.deltaTime*1;
+			time -= Time.deltaTime;
 		else
-			time += 1 * Time.deltaTime*1;
+			time += Time.deltaTime;
 	}
 	
 	public static float GetTime(){

@@ -11,8 +11,6 @@ public class City2017TurtleDetector : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float maxLength = 100f;
 		Ray ray = new Ray(transform.position, transform.forward);
-		RaycastHit hit;
 	}
 }
